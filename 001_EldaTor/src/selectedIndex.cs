@@ -1,0 +1,18 @@
+using UnityEngine;
+using DLog;
+
+/// <summary>
+/// Holds one character-selection choice; the int fields are indices or counts, while avatar and ani
+/// are names.
+/// </summary>
+public struct selectedIndex
+{
+	public string avatar;
+	public int avaModel;
+	public string ani;
+	public int e_ani;
+	public int d_scriptFiles;
+	public int d_scripts;
+	public int efct;
+
+}

@@ -1,0 +1,8 @@
+using Prime31;
+
+/// <summary>
+/// Declares no members; all of its behaviour comes from MonoBehaviourGUI.
+/// </summary>
+public class StoreKitGUIManager : MonoBehaviourGUI
+{
+}
