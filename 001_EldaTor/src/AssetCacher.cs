@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using EldaTor;
-using EldaTor.NetLibBehaviour;
-using UjAb;
+using static EldaTor.NetLibBehaviour;
+using static UjAb;
 
 /// <summary>
 /// Static preloader and cache; preloading runs once until LoadPrerequisites is called with reset,

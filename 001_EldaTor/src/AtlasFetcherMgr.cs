@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UjAb;
+using static UjAb;
 using EldaTor;
 using UnityEngine;
 

@@ -82,7 +82,7 @@ public class BuyCardPackageReply : NetReplyBase
 			JsonData jsonData3 = obj["bonusCard"];
 			// The bonus card is optional. When "cardStruct" is absent, bonusCardPC becomes null
 			// and subscribers must handle that.
-			if (jsonData3.Contains("cardStruct"))
+			if (jsonData3.ContainsKey("cardStruct"))
 			{
 				JsonData jsonData4 = jsonData3["cardStruct"];
 				this.bonusCardPC = new PC();

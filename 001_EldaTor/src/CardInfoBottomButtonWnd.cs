@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using EldaTor;
-using DR;
 
 
 public class CardInfoBottomButtonWnd :WndBase 

@@ -1,3 +1,4 @@
+using EldaTor;
 using System.Collections.Generic;
 
 public static class DefMusic

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using UjAb;
+using static UjAb;
 
 
 /// <summary>

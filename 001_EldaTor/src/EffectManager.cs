@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataAccess;
-using DataTable;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
-using P31RestKit;
 
 using EldaTor;
-using EldaTor.Localization;
-using EldaTor.Fetchers;
 
 /// <summary>
 /// Static helpers that clone effect prefabs, attach them to units, tween them and schedule their

@@ -107,7 +107,7 @@ public class FontMgr
         for (int i = 0; i < f.Length; i++)
         {
             fp = f[i].FullName;
-            fp = UjUtils.GetTargetLocalPath(fp);
+            fp = BuildAssetStr.GetTargetLocalPath(fp);
 
             GameObject target = Resources.LoadAssetAtPath(fp, typeof(GameObject)) as GameObject;
             if (target == null)

@@ -12,4 +12,5 @@ public enum NguiInteractionType
 	PopupMenu,
 	ScrollBar,
 	Slider,
+	Unknow,
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using EldaTor;
-using UnityEngine.Rendering;
 using LitJson;
 
 public class ProcBackpack : EldaTor.ProcBase
@@ -170,7 +169,7 @@ public class ProcBackpack : EldaTor.ProcBase
 						
 						// process get card
 						JsonData arrData = showData.extraData;
-						if (arrData.Contains("card")) {
+						if (arrData.ContainsKey("card")) {
 							JsonData cardList = arrData["card"];
 							// Card entries are read by string keys "0", "1", ... rather than by
 							// array index, so the reply is expected to hold an object keyed by

@@ -87,5 +87,7 @@ public enum eSubjectKind
     ON_RESET_CARD_POTENTIAL_REPLY	= 166,	//重置潛能
     ON_EQUIPMENT_UPGRADE_REPLY = 167, // 装備強化回應
     ON_GET_ENERGY_REPLY = 168, // 領取體力回應
+    VIEW_UPDATE_DECK = 169,
+    VIEW_UPDATE_NEW_STATUS = 170,
 
 }

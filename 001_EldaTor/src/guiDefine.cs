@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using EldaTor;
-using UjAb;
+using static UjAb;
 
 /// <summary>
 /// Global font settings, mutable at run time.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DLog;
 
 /// <summary>
 /// Holds one character-selection choice; the int fields are indices or counts, while avatar and ani

@@ -7,8 +7,8 @@ using UnityEngine;
 public class ProjSettingReader
 {
 	bool _inited = false;
-	IniParser.IniData _iniCustomData = null;
-	IniParser.IniData _iniData = new IniParser.IniData();
+	IniParser.Model.IniData _iniCustomData = null;
+	IniParser.Model.IniData _iniData = new IniParser.Model.IniData();
 	
 	private class Soloist
 	{

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using P31RestKit;
 
 public static class UjBuildInfo
 {

@@ -86,6 +86,8 @@ public abstract class AppCustomUrl {
     }
     
     public void initialize() {
+        _launchURL = Application.absoluteURL;
+        _parseUrl();
     }
     
     protected abstract List<string> GetAppSchemeList();

@@ -1,0 +1,5 @@
+public enum MobileEditorMouse
+{
+	Off,
+	On,
+}

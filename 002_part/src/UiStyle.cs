@@ -1,0 +1,6 @@
+public enum UiStyle
+{
+	None,
+	Web,
+	Mobile,
+}

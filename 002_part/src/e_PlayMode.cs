@@ -1,0 +1,6 @@
+public enum e_PlayMode
+{
+	Web,
+	Android,
+	iOS,
+}

@@ -1,0 +1,98 @@
+// Stand-in of the game's server on 127.0.0.1: serves the patch folder and answers the account binder login.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+
+namespace Server
+{
+	public class GameServer
+	{
+		HttpListener _listener = new HttpListener();
+		string _patchDir;
+		HashSet<string> _deviceTokens = new HashSet<string>();
+
+		public string loginAck = "ok";
+		public int loginReplyID = 9;
+		public List<string> requests = new List<string>();
+
+		public GameServer(string patchDir, int port)
+		{
+			_patchDir = patchDir;
+			_listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+		}
+
+		public void Start()
+		{
+			_listener.Start();
+			new Thread(Listen) { IsBackground = true }.Start();
+		}
+
+		public void Stop()
+		{
+			_listener.Close();
+		}
+
+		void Listen()
+		{
+			while (_listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try { ctx = _listener.GetContext(); }
+				catch (Exception) { return; }
+				lock (this)
+				{
+					Answer(ctx);
+				}
+			}
+		}
+
+		void Answer(HttpListenerContext ctx)
+		{
+			requests.Add(ctx.Request.Url.PathAndQuery);
+			string cmd = ctx.Request.QueryString["k"];
+			byte[] body = null;
+			if (cmd != null)
+			{
+				string p = ctx.Request.QueryString["p"];
+				if (cmd == "8")
+					body = Encoding.UTF8.GetBytes(AccBinder(JsonDocument.Parse(p).RootElement));
+			}
+			else
+			{
+				string file = Path.Combine(_patchDir, Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).TrimStart('/'));
+				if (File.Exists(file))
+					body = File.ReadAllBytes(file);
+			}
+			if (body == null)
+				ctx.Response.StatusCode = 404;
+			else
+				ctx.Response.OutputStream.Write(body, 0, body.Length);
+			ctx.Response.Close();
+		}
+
+		string AccBinder(JsonElement p)
+		{
+			Dictionary<string, object> reply = new Dictionary<string, object>();
+			reply["replyID"] = loginReplyID;
+			reply["ack"] = loginAck;
+			string token = p.GetProperty("0").GetString();
+			if (p.GetProperty("1").GetInt32() == 0 && loginAck == "ok")
+			{
+				if (string.IsNullOrEmpty(token))
+				{
+					token = Guid.NewGuid().ToString("N");
+					_deviceTokens.Add(token);
+				}
+				if (_deviceTokens.Contains(token))
+					reply["DeviceToken"] = token;
+				else
+					reply["ack"] = "unknown device";
+			}
+			return JsonSerializer.Serialize(reply);
+		}
+	}
+}
