@@ -121,11 +121,11 @@ public class BundleTests
 		Assert.Equal(new List<int> { 0, 20, 60, 80, 100, 100 }, percents);
 		List<string> requests = Host.Server.requests;
 		Assert.Contains("/Android/ver/abVersionHolder.abd?v=3", requests);
-		Assert.True(requests.IndexOf("/Android/gui/fonts/font_main.abd?v=1") < requests.IndexOf("/Android/model/scenario/HD/bg_01.abd?v=1"));
+		Assert.True(requests.IndexOf("/Android/gui/fonts/zh_font.abd?v=1") < requests.IndexOf("/Android/model/scenario/HD/bg_01.abd?v=1"));
 		Assert.Equal(2, requests.FindAll(r => r == "/Android/audio/a2d_ms0002.abd?v=2").Count);
 		Assert.DoesNotContain(requests, r => r.Contains("/SD/") || r.Contains("design"));
 		Assert.Equal(2, PlayerPrefs.GetInt("audio/a2d_ms0002", -1));
-		Assert.NotNull(holder.FetcherCache["gui/fonts/font_main"].assetBundle);
+		Assert.NotNull(holder.FetcherCache["gui/fonts/zh_font"].assetBundle);
 
 		requests.Clear();
 		done = false;

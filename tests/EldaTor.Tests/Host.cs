@@ -31,6 +31,18 @@ static class Host
 		}
 	}
 
+	/// <summary>
+	/// Builds the scene as the example does and runs Main's start flow once, up to the loaded not-found atlas.
+	/// </summary>
+	public static void StartGame()
+	{
+		if (global::Main.Instance != null)
+			return;
+		Server.requests.Clear();
+		Program.BuildScene();
+		Run(() => AssetCacher.done && AtlasFetcherMgr.Instance.GetAtlasByName(AtlasFetcherMgr.Instance.textureNotFound) != null);
+	}
+
 	public static void Run(Func<bool> done)
 	{
 		Assert.True(PlayerLoop.RunUntil(done, 0.02f, 3000));

@@ -1,0 +1,7 @@
+namespace EldaTor
+{
+	public class MainBaseBehaviour : NetLibBehaviour
+	{
+		public static ProcMgr procMgr;
+	}
+}

@@ -1,0 +1,9 @@
+namespace EldaTor
+{
+	public enum createstat
+	{
+		NONE,
+		LOADING,
+		LOADEND,
+	}
+}

@@ -1,0 +1,32 @@
+namespace EldaTor
+{
+	public enum eProcID
+	{
+		None,
+		TitlePage,
+		Education,
+		Congratulation,
+		Main,
+		MainPage,
+		CardList,
+		CardList_ViewCardInfo,
+		CardInfo,
+		CardMenu,
+		Map,
+		Shop,
+		Backpack,
+		CheckList,
+		AOG,
+		Config,
+		SoundSetting,
+		Activity,
+		MailSys,
+		DevTeamDeploy,
+		Friend,
+		Fight,
+		Arena,
+		GachaPage,
+		BackGround,
+		OpeningStory,
+	}
+}

@@ -1,0 +1,78 @@
+using System.Collections;
+using EldaTor;
+using UnityEngine;
+
+/// <summary>
+/// The behaviour the engine starts on _GameEntry: it makes the managers and runs the version check, the ordered
+/// download and the preload.
+/// </summary>
+public class Main : MainBaseBehaviour
+{
+	public static Main Instance;
+
+	bool _bNguiLoaderDone = false;
+	string _lastProgress = string.Empty;
+
+	void Awake()
+	{
+		Instance = this;
+		procMgr = new ProcMgr();
+	}
+
+	void Start()
+	{
+		DefWndOrder.UpdateOffset();
+		if (UjApplicationSetting.ShowFPS)
+			DebugWatcherMgr.init();
+		StartCoroutine(StartGame());
+	}
+
+	protected override void Update()
+	{
+		base.Update();
+		if (UjApplicationSetting.ShowFPS)
+			DebugWatcherMgr.tick();
+	}
+
+	IEnumerator StartGame()
+	{
+		AbVersionHolder holder = AbVersionHolder.Instance;
+		yield return StartCoroutine(holder.init());
+		if (holder.ErrorMsg == null)
+			yield return StartCoroutine(holder.DownloadProcess(OnLoadingBar, null));
+		if (holder.ErrorMsg != null)
+		{
+			Debug.LogError(holder.ErrorMsg);
+			procMgr.ShowMsgBox(DefConst.DefString.Error, holder.ErrorMsg, new string[] { DefConst.DefString.Confirm }, null);
+			yield break;
+		}
+		AssetCacher.LoadPrerequisites(OnLoadPrerequisites, 1);
+	}
+
+	void OnLoadingBar(string title, int percent)
+	{
+		Debug.Log(string.Format("{0} {1}%", title, percent));
+	}
+
+	void OnLoadPrerequisites(AssetCacher.HandlerMsg msg, object data, string loadUrl)
+	{
+		if (msg == AssetCacher.HandlerMsg.updateProgress)
+		{
+			string progress = string.Format("preload {0:0%} {1}", data, loadUrl);
+			if (progress != _lastProgress)
+				Debug.Log(progress);
+			_lastProgress = progress;
+		}
+		else if (msg == AssetCacher.HandlerMsg.done && !_bNguiLoaderDone)
+		{
+			// The nguiLoader bundle has queued the font, atlas and panel bundles it lists.
+			_bNguiLoaderDone = true;
+			AssetCacher.LoadPrerequisites(OnLoadPrerequisites, 3, true);
+		}
+		else if (msg == AssetCacher.HandlerMsg.done)
+		{
+			Debug.Log("preload done");
+			AtlasFetcherMgr.Instance.DownLoadAtlas(WndBase.GetDownloadAtlasPath(AtlasFetcherMgr.Instance.textureNotFound, "Icon"));
+		}
+	}
+}
