@@ -1,5 +1,6 @@
 // The host's part only, what Unity would do for the game: start the stand-in server, build the scene object
-// _GameEntry with Main and the UI root on it, and step the player loop until the start flow is done.
+// _GameEntry with Main and the UI root on it, and step the player loop until the start flow has reached the
+// tutorial's first screen or the main page.
 using System;
 using System.IO;
 using UnityEngine;
@@ -32,9 +33,9 @@ public static class Program
 	{
 		Server.GameServer server = StartServer(Path.Combine(AppContext.BaseDirectory, "patch"));
 		BuildScene();
-		bool done = PlayerLoop.RunUntil(() => AssetCacher.done, 0.02f, 5000);
+		bool done = PlayerLoop.RunUntil(() => EldaTor.MainBaseBehaviour.procMgr.curProcID != EldaTor.eProcID.None, 0.02f, 5000);
 		server.Stop();
-		Console.WriteLine(done ? "start flow done" : "start flow did not finish");
+		Console.WriteLine(done ? "start flow done: " + EldaTor.MainBaseBehaviour.procMgr.curProcID : "start flow did not finish");
 		return done ? 0 : 1;
 	}
 }

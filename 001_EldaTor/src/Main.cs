@@ -1,14 +1,19 @@
 using System.Collections;
+using Boomlagoon.JSON;
 using EldaTor;
 using UnityEngine;
 
 /// <summary>
 /// The behaviour the engine starts on _GameEntry: it makes the managers and runs the version check, the ordered
-/// download and the preload.
+/// download, the preload and the guest login.
 /// </summary>
 public class Main : MainBaseBehaviour
 {
 	public static Main Instance;
+
+	public FightMgr fightMgr = new FightMgr();
+	public ActivityDataMgr activityDataMgr = new ActivityDataMgr();
+	public BackgroundMgr backgroundMgr = new BackgroundMgr();
 
 	bool _bNguiLoaderDone = false;
 	string _lastProgress = string.Empty;
@@ -73,6 +78,28 @@ public class Main : MainBaseBehaviour
 		{
 			Debug.Log("preload done");
 			AtlasFetcherMgr.Instance.DownLoadAtlas(WndBase.GetDownloadAtlasPath(AtlasFetcherMgr.Instance.textureNotFound, "Icon"));
+			UJPlugin plugin = gameObject.AddComponent<UJPlugin>();
+			plugin.onSuccess = OnLoginSuccess;
+			plugin.onError = plugin.onNeedUpdate = plugin.onMaintenance = OnLoginFail;
+			new UJLogin_AccBinder(plugin).RunLoginGuest(null);
 		}
+	}
+
+	/// <summary>
+	/// The account binder's reply carries the player's tutorial state; the card info of login follows.
+	/// </summary>
+	void OnLoginSuccess(string msg, JSONObject jsonData)
+	{
+		if (jsonData.ContainsKey("beginnerGuideStatus"))
+			PlayerData.instance.beginnerGuideStatus = (int)jsonData.GetNumber("beginnerGuideStatus");
+		if (jsonData.ContainsKey("characterOption"))
+			PlayerData.instance.characterOption = (int)jsonData.GetNumber("characterOption");
+		NetRequest.instance.requestCardInfo();
+	}
+
+	void OnLoginFail(string msg, JSONObject jsonData)
+	{
+		Debug.LogError("login: " + msg);
+		procMgr.ShowMsgBox(DefConst.DefString.Error, msg, new string[] { DefConst.DefString.Confirm }, null);
 	}
 }

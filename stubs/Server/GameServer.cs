@@ -1,4 +1,5 @@
-// Stand-in of the game's server on 127.0.0.1: serves the patch folder and answers the account binder login.
+// Stand-in of the game's server on 127.0.0.1: serves the patch folder, answers the account binder login and the
+// game commands the client sends, for one player.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,8 @@ namespace Server
 		string _patchDir;
 		HashSet<string> _deviceTokens = new HashSet<string>();
 
+		public int beginnerGuideStatus = 0;
+		public int characterOption = 0;
 		public string loginAck = "ok";
 		public int loginReplyID = 9;
 		public List<string> requests = new List<string>();
@@ -60,6 +63,8 @@ namespace Server
 				string p = ctx.Request.QueryString["p"];
 				if (cmd == "8")
 					body = Encoding.UTF8.GetBytes(AccBinder(JsonDocument.Parse(p).RootElement));
+				else
+					body = Encoding.UTF8.GetBytes(GameCommand(int.Parse(cmd), JsonDocument.Parse(p).RootElement));
 			}
 			else
 			{
@@ -72,6 +77,29 @@ namespace Server
 			else
 				ctx.Response.OutputStream.Write(body, 0, body.Length);
 			ctx.Response.Close();
+		}
+
+		// Commands and replies as the client's eNetCmd numbers them: the reply is the request + 1.
+		string GameCommand(int cmd, JsonElement p)
+		{
+			Dictionary<string, object> reply = new Dictionary<string, object>();
+			reply["replyID"] = cmd + 1;
+			reply["status"] = 0;
+			switch (cmd)
+			{
+				case 100:
+					reply["0"] = new Dictionary<string, object>();
+					break;
+				case 126:
+					beginnerGuideStatus = int.Parse(p.GetProperty("0").GetString());
+					if (beginnerGuideStatus == 1)
+						characterOption = int.Parse(p.GetProperty("1").GetString());
+					break;
+				default:
+					reply["status"] = -1;
+					break;
+			}
+			return JsonSerializer.Serialize(reply);
 		}
 
 		string AccBinder(JsonElement p)
@@ -88,7 +116,11 @@ namespace Server
 					_deviceTokens.Add(token);
 				}
 				if (_deviceTokens.Contains(token))
+				{
 					reply["DeviceToken"] = token;
+					reply["beginnerGuideStatus"] = beginnerGuideStatus;
+					reply["characterOption"] = characterOption;
+				}
 				else
 					reply["ack"] = "unknown device";
 			}

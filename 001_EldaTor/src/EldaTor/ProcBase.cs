@@ -13,6 +13,7 @@ namespace EldaTor
 		protected ArrayList parList;
 		protected bool bEnableAddWnd = false;
 		protected Dictionary<string, WndBase> _wndList = new Dictionary<string, WndBase>();
+		List<UjSubject> _observedList = new List<UjSubject>();
 
 		public void Create()
 		{
@@ -22,6 +23,7 @@ namespace EldaTor
 
 		public void Destroy()
 		{
+			ObserverLinker_Destroy();
 			foreach (WndBase wnd in _wndList.Values)
 				wnd.Destroy();
 			_wndList.Clear();
@@ -79,6 +81,39 @@ namespace EldaTor
 		public void TransformSceneIn()
 		{
 			V_TransformSceneIn();
+		}
+
+		/// <summary>
+		/// Hands the tutorial the named object of this proc's windows to touch.
+		/// </summary>
+		public virtual void SetEducationButton(string name)
+		{
+			foreach (WndBase wnd in _wndList.Values)
+			{
+				GameObject go = wnd.FindPanelObject(name);
+				if (go != null)
+				{
+					PlayerData.instance.educationMgr.NeedToTouch(go);
+					return;
+				}
+			}
+		}
+
+		protected void attachNetReplyObserver(UjSubject subject)
+		{
+			subject.Attach(V_onNetReplySubjectNotify);
+			_observedList.Add(subject);
+		}
+
+		protected void ObserverLinker_Destroy()
+		{
+			foreach (UjSubject subject in _observedList)
+				subject.Detach(V_onNetReplySubjectNotify);
+			_observedList.Clear();
+		}
+
+		protected virtual void V_onNetReplySubjectNotify(UjSubject suject, eSubjectKind notifyKind, ArrayList args)
+		{
 		}
 
 		protected virtual void V_Proc_Create()

@@ -1,7 +1,8 @@
 namespace EldaTor
 {
 	/// <summary>
-	/// The proc of the windows every screen shares: the message box, the loading circle and the main title bar.
+	/// The proc of the windows every screen shares: the message box, the loading circle, the main title bar and the
+	/// tutorial's dialog and button highlight.
 	/// </summary>
 	public class ProcMessageBox : ProcBase
 	{
@@ -12,6 +13,8 @@ namespace EldaTor
 		public WndMessageBox msgBoxWnd;
 		public WndLoadingCircle loadingWnd;
 		public WndMainTitle mainWnd;
+		public WndDialog dialogWnd;
+		public WndEduBtn eduBtnWnd;
 
 		protected override void V_Proc_Create()
 		{
@@ -22,6 +25,10 @@ namespace EldaTor
 			AddWnd("LoadingCircleWnd", loadingWnd);
 			mainWnd = new WndMainTitle(this);
 			AddWnd("MainTitleWnd", mainWnd);
+			dialogWnd = new WndDialog(this);
+			AddWnd("DialogWnd", dialogWnd);
+			eduBtnWnd = new WndEduBtn(this);
+			AddWnd("EduBtnWnd", eduBtnWnd);
 			bEnableAddWnd = false;
 		}
 	}

@@ -12,7 +12,10 @@ namespace EldaTor
 		/// <summary>
 		/// The class of each screen that has one; any other id gets a plain ProcBase.
 		/// </summary>
-		public static Dictionary<eProcID, System.Type> procTypes = new Dictionary<eProcID, System.Type>();
+		public static Dictionary<eProcID, System.Type> procTypes = new Dictionary<eProcID, System.Type>
+		{
+			{ eProcID.BackGround, typeof(ProcBackGround) },
+		};
 
 		Dictionary<eProcID, ProcBase> _procList = new Dictionary<eProcID, ProcBase>();
 		Stack<eProcID> _procStack = new Stack<eProcID>();
@@ -132,6 +135,55 @@ namespace EldaTor
 		public void ShowMainTitleBarByType(string title, DefConst.TitleBtnType leftType, DefConst.TitleBtnType rightType, WndMainTitle.CB_titleBtn onLeft, WndMainTitle.CB_titleBtn onRight)
 		{
 			mainWnd.ShowTitle(title, leftType, rightType, onLeft, onRight);
+		}
+
+		/// <summary>
+		/// After the login's card info: the tutorial when it has steps left, else the main page.
+		/// </summary>
+		public void OnLoginReplyComplete(string msg)
+		{
+			Debug.Log(msg);
+			EducationManager educationMgr = PlayerData.instance.educationMgr;
+			educationMgr.initEducation();
+			if (educationMgr.NowHasEducation)
+				educationMgr.CheckNeedEducation();
+			else
+				switchToProc(eProcID.MainPage);
+		}
+
+		public void RefreshUserInfo()
+		{
+			mainWnd.RefreshUserInfo();
+		}
+
+		public void CreateDialog()
+		{
+			sysProc.dialogWnd.Hide();
+		}
+
+		public void ShowDialog(int id, EducationManager.FuncPtr cb)
+		{
+			sysProc.dialogWnd.ShowDialog(id, cb);
+		}
+
+		public void SetDialogWaitTime(float seconds)
+		{
+			sysProc.dialogWnd.SetWaitTime(seconds);
+		}
+
+		public void HideFullScreenReceiver()
+		{
+			sysProc.dialogWnd.HideFullScreenReceiver();
+		}
+
+		public void ShowBtnFunc(GameObject button, float aspect)
+		{
+			sysProc.eduBtnWnd.ShowOn(button, aspect);
+		}
+
+		public void DestroyBtn()
+		{
+			sysProc.eduBtnWnd.Hide();
 		}
 
 		public void LockInput(string key)

@@ -96,6 +96,26 @@ namespace EldaTor
 				_proc.OnNguiEvent(e);
 		}
 
+		/// <summary>
+		/// The object of that name anywhere in the panel, or null.
+		/// </summary>
+		public GameObject FindPanelObject(string name)
+		{
+			if (_panelGameObj == null)
+				return null;
+			foreach (Transform t in _panelGameObj.GetComponentsInChildren<Transform>(true))
+			{
+				if (t.name == name)
+					return t.gameObject;
+			}
+			return null;
+		}
+
+		public void SetEducationButton(string name)
+		{
+			PlayerData.instance.educationMgr.NeedToTouch(FindPanelObject(name));
+		}
+
 		public void AssignUISpriteAtlas(string name, string folder, UISprite sprite, bool resetData)
 		{
 			AtlasFetcherMgr.Instance.DownLoadAtlas(sprite, GetDownloadAtlasPath(name, folder), resetData);

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace EldaTor
 {
 	/// <summary>
-	/// The title bar over the screens: the title and a left and a right button.
+	/// The title bar over the screens: the title, a left and a right button and the player's gold, bean and level.
 	/// </summary>
 	public class WndMainTitle : WndBase
 	{
@@ -33,8 +33,18 @@ namespace EldaTor
 			Show();
 		}
 
+		public void RefreshUserInfo()
+		{
+			if (createstate != (int)createstat.LOADEND)
+				return;
+			_panelGameObj.transform.Find("Label_Gold").GetComponent<UILabel>().text = PlayerData.instance.gold.ToString();
+			_panelGameObj.transform.Find("Label_Bean").GetComponent<UILabel>().text = PlayerData.instance.bean.ToString();
+			_panelGameObj.transform.Find("Label_Level").GetComponent<UILabel>().text = PlayerData.instance.level.ToString();
+		}
+
 		protected override void V_Create()
 		{
+			RefreshUserInfo();
 			_panelGameObj.transform.Find("Label_Title").GetComponent<UILabel>().text = _title;
 			_panelGameObj.transform.Find("Btn_Left").gameObject.SetActive(_leftType != DefConst.TitleBtnType.NONE);
 			_panelGameObj.transform.Find("Btn_Right").gameObject.SetActive(_rightType != DefConst.TitleBtnType.NONE);

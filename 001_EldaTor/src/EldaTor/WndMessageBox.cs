@@ -11,6 +11,7 @@ namespace EldaTor
 		string[] _btnTexts = new string[0];
 		ProcMessageBox.CB_messageBoxBtn _cb;
 		GameObject[] _btns = new GameObject[BtnCount];
+		bool _bBlackMask = false;
 
 		public WndMessageBox(ProcBase proc) : base(proc)
 		{
@@ -40,8 +41,16 @@ namespace EldaTor
 			}
 		}
 
+		public void SetBlackMask(bool bShow)
+		{
+			_bBlackMask = bShow;
+			if (createstate == (int)createstat.LOADEND)
+				_panelGameObj.transform.Find("BlackMask").gameObject.SetActive(bShow);
+		}
+
 		protected override void V_Create()
 		{
+			_panelGameObj.transform.Find("BlackMask").gameObject.SetActive(_bBlackMask);
 			for (int i = 0; i < BtnCount; ++i)
 				_btns[i] = _panelGameObj.transform.Find("Btn" + (i + 1)).gameObject;
 			Refresh();

@@ -1,0 +1,6 @@
+public class CombinationRow
+{
+	public int id;
+	public string icon;
+	public int skillId;
+}

@@ -1,0 +1,6 @@
+public class DialogRow
+{
+	public int id;
+	public string speaker;
+	public string text;
+}

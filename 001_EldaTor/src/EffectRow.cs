@@ -1,0 +1,6 @@
+public class EffectRow
+{
+	public int id;
+	public string filename;
+	public string sound;
+}

@@ -1,0 +1,5 @@
+public class EventRow
+{
+	public int id;
+	public int effectiveHour;
+}

@@ -1,0 +1,5 @@
+public class OtherStrRow
+{
+	public int id;
+	public string stringName;
+}

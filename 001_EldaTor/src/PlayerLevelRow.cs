@@ -1,0 +1,5 @@
+public class PlayerLevelRow
+{
+	public int level;
+	public int exp;
+}

@@ -1,0 +1,5 @@
+public class SkillRow
+{
+	public int id;
+	public int effectId;
+}

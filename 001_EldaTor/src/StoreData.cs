@@ -1,0 +1,9 @@
+public class StoreData
+{
+	public int storeID;
+
+	public StoreData(int id)
+	{
+		storeID = id;
+	}
+}
