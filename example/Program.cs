@@ -1,5 +1,5 @@
 // The host's part only, what Unity would do for the game: start the stand-in server, build the scene object
-// _GameEntry with Main and the UI root on it, and step the player loop until the start flow has reached the
+// _GameEntry with Main, the tracking start and the UI root on it, and step the player loop until the start flow has reached the
 // tutorial's first screen or the main page.
 using System;
 using System.IO;
@@ -26,6 +26,7 @@ public static class Program
 		foreach (UIAnchor.Side side in Enum.GetValues(typeof(UIAnchor.Side)))
 			new GameObject("2dGUI_Anchor-" + side).transform.parent = camera.transform;
 		entry.AddComponent<global::Main>();
+		entry.AddComponent<launch>();
 		return entry;
 	}
 

@@ -98,6 +98,25 @@ public class DesignTableMgr
 		return Find(_effects, id);
 	}
 
+	/// <summary>
+	/// The effect's show steps, "a,b,c|d,e,f|g,h,i": three parts of three step effect ids, 0 for none.
+	/// </summary>
+	public gDefines.EffectPartAll GetEffectShowParse(uint id)
+	{
+		EffectRow row = GetEffectData(id);
+		if (row == null || string.IsNullOrEmpty(row.show))
+			return null;
+		gDefines.EffectPartAll all = new gDefines.EffectPartAll();
+		string[] parts = row.show.Split('|');
+		for (int p = 0; p < parts.Length; ++p)
+		{
+			string[] steps = parts[p].Split(',');
+			for (int s = 0; s < steps.Length; ++s)
+				all.parts[p].steps[s].nID = int.Parse(steps[s]);
+		}
+		return all;
+	}
+
 	public CombinationRow GetCombinationData(uint id)
 	{
 		return Find(_combinations, id);

@@ -154,7 +154,7 @@ public class EffectObjectPoolMgr : ObjectPoolBase
 					}
 				
 					string strAtlasFile = EldaTor.WndBase.GetDownloadAtlasPath( comData.icon, "Icon");
-					int i_UseAB = AbVersionHolder.Instance.GetAbVersion(strAtlasFile);
+					int i_UseAB = AbVersionHolder.Instance.GetAbVersion(AssetbundlePath.PatchHost + strAtlasFile);
 					// An icon atlas is downloaded only when a bundle version other than -1 is
 					// listed for it.
 					if ( i_UseAB != -1 )
@@ -210,7 +210,7 @@ public class EffectObjectPoolMgr : ObjectPoolBase
                 {
 					nSkill = comDef.skillId;
 					string strAtlasFile = EldaTor.WndBase.GetDownloadAtlasPath( gDefines.GetAtlasName(comDef.icon), "Icon");
-					int i_UseAB = AbVersionHolder.Instance.GetAbVersion(strAtlasFile);
+					int i_UseAB = AbVersionHolder.Instance.GetAbVersion(AssetbundlePath.PatchHost + strAtlasFile);
 					if ( i_UseAB != -1 )
 					{
 						DLog.Debug("download 合體技圖檔 : " + strAtlasFile);

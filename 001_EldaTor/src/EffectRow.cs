@@ -3,4 +3,5 @@ public class EffectRow
 	public int id;
 	public string filename;
 	public string sound;
+	public string show;
 }

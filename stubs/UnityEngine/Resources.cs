@@ -29,12 +29,17 @@ namespace UnityEngine
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			string name = Path.GetFileName(path);
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir))
+			bool prefab = systemTypeInstance == typeof(GameObject);
+			if (!(prefab || systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) || !Directory.Exists(dir))
 				return null;
 			foreach (string file in Directory.GetFiles(dir))
 			{
-				if (Path.GetFileNameWithoutExtension(file) == name && !file.EndsWith(".meta"))
-					return new TextAsset(name, File.ReadAllBytes(file));
+				if (Path.GetFileNameWithoutExtension(file) != name || file.EndsWith(".meta"))
+					continue;
+				// A prefab is a file in the bundle format, e.g. fx/hit.prefab.
+				if (prefab)
+					return file.EndsWith(".prefab") ? AssetBundle.CreateFromMemoryImmediate(File.ReadAllBytes(file)).Load(name, systemTypeInstance) : null;
+				return new TextAsset(name, File.ReadAllBytes(file));
 			}
 			return null;
 		}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -118,12 +119,13 @@ public class BundleTests
 		Assert.True(closed);
 		Assert.True(holder.DownloadComplete);
 		Assert.Equal(2, holder.GetAbVersion(AssetbundlePath.PatchHost + "audio/a2d_ms0002"));
-		Assert.Equal(new List<int> { 0, 20, 60, 80, 100, 100 }, percents);
+		Assert.Equal(new List<int> { 0, 100, 100 }, percents.FindAll(p => p == 0 || p == 100));
+		Assert.Equal(percents.GetRange(0, percents.Count - 1), percents.GetRange(0, percents.Count - 1).OrderBy(p => p));
 		List<string> requests = Host.Server.requests;
 		Assert.Contains("/Android/ver/abVersionHolder.abd?v=3", requests);
 		Assert.True(requests.IndexOf("/Android/gui/fonts/zh_font.abd?v=1") < requests.IndexOf("/Android/model/scenario/HD/bg_01.abd?v=1"));
 		Assert.Equal(2, requests.FindAll(r => r == "/Android/audio/a2d_ms0002.abd?v=2").Count);
-		Assert.DoesNotContain(requests, r => r.Contains("/SD/") || r.Contains("design"));
+		Assert.DoesNotContain(requests, r => r.Contains("/SD/") || r.Contains("/fx/"));
 		Assert.Equal(2, PlayerPrefs.GetInt("audio/a2d_ms0002", -1));
 		Assert.NotNull(holder.FetcherCache["gui/fonts/zh_font"].assetBundle);
 

@@ -27,8 +27,7 @@ public class LoginTests
 
 	static string LastParams()
 	{
-		List<string> requests = Host.Server.requests;
-		return System.Uri.UnescapeDataString(requests[requests.Count - 1]);
+		return System.Uri.UnescapeDataString(Host.Server.requests.FindLast(r => r.Contains("k=8")));
 	}
 
 	[Fact]
