@@ -47,6 +47,11 @@ public class Equipment
 		};
 	}
 
+	public Equipment MemberwiseCopy()
+	{
+		return (Equipment)MemberwiseClone();
+	}
+
 	public int calculateEquipmentGold()
 	{
 		return DesignTableMgr.Instance.GetEquipmentData(equipmentID).sellGold * (int)level;

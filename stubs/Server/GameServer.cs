@@ -18,6 +18,8 @@ namespace Server
 
 		public int beginnerGuideStatus = 0;
 		public int characterOption = 0;
+		public List<int> packCardIds = new List<int>();
+		int _nextCardUid = 1000;
 		public string loginAck = "ok";
 		public int loginReplyID = 9;
 		public List<string> requests = new List<string>();
@@ -90,16 +92,53 @@ namespace Server
 				case 100:
 					reply["0"] = new Dictionary<string, object>();
 					break;
+				case 108:
+					reply["success"] = 1;
+					break;
+				case 110:
+					reply["isBigSuccess"] = false;
+					break;
 				case 126:
 					beginnerGuideStatus = int.Parse(p.GetProperty("0").GetString());
 					if (beginnerGuideStatus == 1)
 						characterOption = int.Parse(p.GetProperty("1").GetString());
+					break;
+				case 130:
+					reply["0"] = p.GetProperty("0").GetInt32();
+					Dictionary<string, object> cards = new Dictionary<string, object>();
+					foreach (int cardId in packCardIds)
+						cards[cards.Count.ToString()] = NewCard(cardId);
+					reply["extraData"] = new Dictionary<string, object> { { "card", cards } };
+					break;
+				case 132:
+					reply["0"] = p;
+					break;
+				case 134:
+					reply["gold"] = p.GetProperty("1").GetInt32();
+					reply["bean"] = p.GetProperty("2").GetInt32();
+					break;
+				case 136:
+					reply["0"] = p.GetProperty("0").GetInt32();
+					reply["level"] = p.GetProperty("1").GetInt32() + 1;
+					break;
+				case 102: case 104: case 106: case 138: case 140:
 					break;
 				default:
 					reply["status"] = -1;
 					break;
 			}
 			return JsonSerializer.Serialize(reply);
+		}
+
+		Dictionary<string, object> NewCard(int cardId)
+		{
+			Dictionary<string, object> card = new Dictionary<string, object>();
+			foreach (string key in new string[] { "isLock", "isInUse", "extraHp", "extraAt", "skill2Id", "weaponId", "armorId", "accessoryId", "exp", "hp", "attack" })
+				card[key] = 0;
+			card["uid"] = _nextCardUid++;
+			card["cardId"] = cardId;
+			card["originalRarity"] = card["nowRarity"] = card["level"] = card["skill2Level"] = 1;
+			return card;
 		}
 
 		string AccBinder(JsonElement p)

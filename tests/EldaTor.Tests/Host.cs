@@ -31,8 +31,11 @@ static class Host
 		}
 	}
 
+	public static EldaTor.eProcID FirstProc;
+
 	/// <summary>
-	/// Builds the scene as the example does and runs Main's start flow once, up to the loaded not-found atlas.
+	/// Builds the scene as the example does and runs Main's start flow once: preload, the not-found atlas, the login
+	/// up to its first screen, and the input lock of the tutorial's first step.
 	/// </summary>
 	public static void StartGame()
 	{
@@ -40,7 +43,10 @@ static class Host
 			return;
 		Server.requests.Clear();
 		Program.BuildScene();
-		Run(() => AssetCacher.done && AtlasFetcherMgr.Instance.GetAtlasByName(AtlasFetcherMgr.Instance.textureNotFound) != null);
+		EldaTor.ProcMgr procMgr = EldaTor.MainBaseBehaviour.procMgr;
+		Run(() => AtlasFetcherMgr.Instance.GetAtlasByName(AtlasFetcherMgr.Instance.textureNotFound) != null && procMgr.curProcID != EldaTor.eProcID.None);
+		FirstProc = procMgr.curProcID;
+		Run(() => !procMgr.IsLockInput());
 	}
 
 	public static void Run(Func<bool> done)

@@ -56,9 +56,10 @@ public class UiTests
 	}
 
 	[Fact]
-	public void StartRunsVersionCheckDownloadAndPreload()
+	public void StartRunsVersionCheckDownloadPreloadAndLoginToTheTutorial()
 	{
 		Host.StartGame();
+		Assert.Equal(eProcID.GachaPage, Host.FirstProc);
 		Assert.True(AssetCacher.done);
 		Assert.NotNull(AssetCacher.FindObject("Panel_MsgBox", AssetCacher.CacheSort.NguiPanel));
 		Assert.Null(AssetCacher.FindObjectInCache("Panel_Advertise", AssetCacher.CacheSort.NguiPanel));

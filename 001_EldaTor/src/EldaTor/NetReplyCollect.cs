@@ -26,6 +26,10 @@ namespace EldaTor
 			{ eNetCmd.NC_UPDATE_DAILY_RECORD_REPLY, new UpdateDailyRecordReply() },
 			{ eNetCmd.NC_UPDATE_EDUCATION_STEP_REPLY, new UpdateEducationStepReply() },
 			{ eNetCmd.NC_UPDATE_DECK_REPLY, new UpdateDeckReply() },
+			{ eNetCmd.NC_USE_BACKPACK_ITEM_REPLY, new UseBackpackItemReply() },
+			{ eNetCmd.NC_EQUIP_WITH_EQUIPMENT_REPLY, new EquipWithEquipmentReply() },
+			{ eNetCmd.NC_SELL_EQUIPMENT_REPLY, new SellEquipmentReply() },
+			{ eNetCmd.NC_EQUIPMENT_UPGRADE_REPLY, new EquipmentUpgradeReply() },
 		};
 
 		public static NetReplyBase GetReplySubject(eNetCmd cmd)

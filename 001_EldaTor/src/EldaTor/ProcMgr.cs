@@ -15,6 +15,9 @@ namespace EldaTor
 		public static Dictionary<eProcID, System.Type> procTypes = new Dictionary<eProcID, System.Type>
 		{
 			{ eProcID.BackGround, typeof(ProcBackGround) },
+			{ eProcID.Backpack, typeof(ProcBackpack) },
+			{ eProcID.CardInfo, typeof(ProcCardInfo) },
+			{ eProcID.CardList_ViewCardInfo, typeof(ProcCardInfo) },
 		};
 
 		Dictionary<eProcID, ProcBase> _procList = new Dictionary<eProcID, ProcBase>();
@@ -116,6 +119,24 @@ namespace EldaTor
 		public void ShowMsgBox(string title, string text, string[] btnTexts, ProcMessageBox.CB_messageBoxBtn cb, object extraData = null, int extraType = 0)
 		{
 			msgBoxWnd.ShowMsgBox(title, text, btnTexts, cb);
+		}
+
+		/// <summary>
+		/// The equipment's name, level and rarity in the message box, with the given buttons.
+		/// </summary>
+		public void ShowEquipmentInfo(Equipment equipment, string[] btnTexts, ProcMessageBox.CB_messageBoxBtn cb)
+		{
+			EquipmentRow row = DesignTableMgr.Instance.GetEquipmentData(equipment.equipmentID);
+			msgBoxWnd.ShowMsgBox(row.name, "Lv" + equipment.level + " ★" + equipment.rarity, btnTexts, cb);
+		}
+
+		/// <summary>
+		/// Tells of the achievements just completed, when there are any.
+		/// </summary>
+		public void ShowAchievementComplete(ArrayList achievements)
+		{
+			if (achievements != null && achievements.Count > 0)
+				ShowMsgBox(null, string.Join("\n", achievements.ToArray()), new string[] { DefConst.DefString.Confirm }, null);
 		}
 
 		public void ShowLoadingCircle(string text, bool lockInput)
