@@ -15,8 +15,6 @@ public class ActivityDataMgr
 
 	public EventSubZoneRow GetActivityZoneData(int subZoneId)
 	{
-		if (subZoneId < 0)
-			return null;
 		return DesignTableMgr.Instance.GetEventSubZoneData((uint)subZoneId);
 	}
 }

@@ -86,7 +86,7 @@ public class Main : MainBaseBehaviour
 	}
 
 	/// <summary>
-	/// The account binder's reply carries the player's tutorial state; the card info of login follows.
+	/// The account binder's reply carries the player's tutorial state and the server time; the card info of login follows.
 	/// </summary>
 	void OnLoginSuccess(string msg, JSONObject jsonData)
 	{
@@ -94,6 +94,8 @@ public class Main : MainBaseBehaviour
 			PlayerData.instance.beginnerGuideStatus = (int)jsonData.GetNumber("beginnerGuideStatus");
 		if (jsonData.ContainsKey("characterOption"))
 			PlayerData.instance.characterOption = (int)jsonData.GetNumber("characterOption");
+		if (jsonData.ContainsKey("serverTime"))
+			GameTime.instance.SetServerTime((int)jsonData.GetNumber("serverTime"));
 		NetRequest.instance.requestCardInfo();
 	}
 

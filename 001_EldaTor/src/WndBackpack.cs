@@ -86,9 +86,15 @@ public class WndBackpack : WndBase
 
 	public void UpdateEquipmentInfo(Equipment e)
 	{
-		int i = _pageData.IndexOf(e);
-		if (i >= 0)
-			_entries[i].transform.Find("Label").GetComponent<UILabel>().text = EntryText(e);
+		for (int i = 0; i < _pageData.Count; ++i)
+		{
+			Equipment shown = _pageData[i] as Equipment;
+			if (shown != null && shown.UID == e.UID)
+			{
+				_pageData[i] = e;
+				_entries[i].transform.Find("Label").GetComponent<UILabel>().text = EntryText(e);
+			}
+		}
 	}
 
 	/// <summary>

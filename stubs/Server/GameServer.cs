@@ -159,6 +159,7 @@ namespace Server
 					reply["DeviceToken"] = token;
 					reply["beginnerGuideStatus"] = beginnerGuideStatus;
 					reply["characterOption"] = characterOption;
+					reply["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 				}
 				else
 					reply["ack"] = "unknown device";

@@ -30,6 +30,16 @@ namespace EldaTor
 			V_Proc_Destroy();
 		}
 
+		public bool IsWndLoading()
+		{
+			foreach (WndBase wnd in _wndList.Values)
+			{
+				if (wnd.createstate == (int)createstat.LOADING)
+					return true;
+			}
+			return false;
+		}
+
 		protected void AddWnd(string name, WndBase wnd)
 		{
 			if (!bEnableAddWnd)

@@ -20,6 +20,8 @@ namespace EldaTor
 			{ eProcID.CardList_ViewCardInfo, typeof(ProcCardInfo) },
 		};
 
+		const string WaitWndKey = "ProcMgr/WaitWnd";
+
 		Dictionary<eProcID, ProcBase> _procList = new Dictionary<eProcID, ProcBase>();
 		Stack<eProcID> _procStack = new Stack<eProcID>();
 		HashSet<string> _lockKeys = new HashSet<string>();
@@ -99,12 +101,31 @@ namespace EldaTor
 			}
 		}
 
+		/// <summary>
+		/// Hides the proc that slid out; the next one starts once its windows have loaded.
+		/// </summary>
 		public void finishTransformSceneOut()
 		{
 			if (curProc != null)
 				curProc.Hide();
 			curProc = GetProc(_nextProcID);
 			curProcID = _nextProcID;
+			if (curProc.IsWndLoading())
+				Main.Instance.IkRegInvoke(new NetLibBehaviour.RegInvokeData(WaitWndKey, 0.01f, IK_WaitWndLoaded));
+			else
+				StartCurProc();
+		}
+
+		void IK_WaitWndLoaded(object args)
+		{
+			if (curProc.IsWndLoading())
+				return;
+			Main.Instance.IkUnRegInvoke(WaitWndKey);
+			StartCurProc();
+		}
+
+		void StartCurProc()
+		{
 			if (_nextParList != null)
 				curProc.ReadParamater(_nextParList);
 			curProc.InitSetting();
