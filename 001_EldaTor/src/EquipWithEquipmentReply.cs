@@ -1,6 +1,5 @@
 using LitJson;
 using System.Collections;
-using EldaTor;
 
 /// <summary>
 /// Handles the reply to equipping: each equipment UID in the reply is now worn by the card UID given, 0 for none.
@@ -9,13 +8,8 @@ public class EquipWithEquipmentReply : NetReplyBase
 {
 	public override void OnNetReply(JsonData obj)
 	{
-		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
-		{
-			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, DefConst.DefString.ErrorCode + num, new string[] { DefConst.DefString.Confirm }, null, null, 0);
+		if (ShowStatusError(obj))
 			return;
-		}
 		JsonData equipList = obj["0"];
 		foreach (string uid in ((IDictionary)equipList).Keys)
 		{

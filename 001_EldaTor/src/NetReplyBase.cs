@@ -1,4 +1,5 @@
 using System.Collections;
+using EldaTor;
 using LitJson;
 
 /// <summary>
@@ -10,6 +11,18 @@ public class NetReplyBase
 
 	public virtual void OnNetReply(JsonData obj)
 	{
+	}
+
+	/// <summary>
+	/// Hides the loading circle and shows the error code of a reply whose status is not 0; true for such a reply.
+	/// </summary>
+	protected bool ShowStatusError(JsonData obj)
+	{
+		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
+		int status = (int)obj["status"];
+		if (status != 0)
+			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, DefConst.DefString.ErrorCode + status, new string[] { DefConst.DefString.Confirm }, null, null, 0);
+		return status != 0;
 	}
 
 	public void SubjectNotify(eSubjectKind notifyKind, ArrayList args)

@@ -1,6 +1,5 @@
 using LitJson;
 using System.Collections;
-using EldaTor;
 
 /// <summary>
 /// Handles the reply to using a backpack item: the item goes to subscribers with the reply's extraData, e.g. the cards a
@@ -10,13 +9,8 @@ public class UseBackpackItemReply : NetReplyBase
 {
 	public override void OnNetReply(JsonData obj)
 	{
-		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
-		{
-			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, DefConst.DefString.ErrorCode + num, new string[] { DefConst.DefString.Confirm }, null, null, 0);
+		if (ShowStatusError(obj))
 			return;
-		}
 		Item item = PlayerData.instance.backpackMgr.GetItem((uint)(int)obj["0"]);
 		item.extraData = obj["extraData"];
 		SubjectNotify(eSubjectKind.ON_USE_BACKPACK_ITEM_REPLY, new ArrayList { item });
