@@ -22,12 +22,24 @@ namespace Server
 		int _nextCardUid = 1000;
 		public string loginAck = "ok";
 		public int loginReplyID = 9;
-		public List<string> requests = new List<string>();
+		List<string> _requests = new List<string>();
 
 		public GameServer(string patchDir, int port)
 		{
 			_patchDir = patchDir;
 			_listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+		}
+
+		// The path and query of every request so far; a copy, since requests go on arriving.
+		public List<string> requests
+		{
+			get { lock (this) return new List<string>(_requests); }
+		}
+
+		public void ClearRequests()
+		{
+			lock (this)
+				_requests.Clear();
 		}
 
 		public void Start()
@@ -57,7 +69,7 @@ namespace Server
 
 		void Answer(HttpListenerContext ctx)
 		{
-			requests.Add(ctx.Request.Url.PathAndQuery);
+			_requests.Add(ctx.Request.Url.PathAndQuery);
 			string cmd = ctx.Request.QueryString["k"];
 			byte[] body = null;
 			if (cmd != null)

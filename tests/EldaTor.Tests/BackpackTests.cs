@@ -194,8 +194,7 @@ public class BackpackTests : IDisposable
 		Host.Run(() => p.equipmentMgr.GetEquipment(502) == null);
 		Assert.Equal("{\"502\":0}", Sent(eNetCmd.NC_EQUIP_WITH_EQUIPMENT).Last());
 		Assert.Equal("{\"0\":502,\"1\":50,\"2\":0}", Sent(eNetCmd.NC_SELL_EQUIPMENT).Last());
-		lock (Host.Server)
-			Assert.True(Host.Server.requests.FindLastIndex(r => r.Contains("k=132&")) < Host.Server.requests.FindLastIndex(r => r.Contains("k=134&")));
+		Assert.True(Host.Server.requests.FindLastIndex(r => r.Contains("k=132&")) < Host.Server.requests.FindLastIndex(r => r.Contains("k=134&")));
 		Assert.Equal((0, (Equipment)null), (bearer.weapon, bearer.weaponEquipment));
 		Assert.Equal((DS.SellSuccess + "\n" + string.Format(DS.GetGoldOfAmount, 50), 1290, 7), (Shown()[1], p.gold, p.bean));
 		Click(Box + "Btn1");

@@ -9,7 +9,7 @@ public class BundleTests
 	[Fact]
 	public void FetcherDownloadsTheVersionedBundleAndReportsAMissingOne()
 	{
-		Host.Server.requests.Clear();
+		Host.Server.ClearRequests();
 		UjAb.abFetcher fetcher = new UjAb.abFetcher(AssetbundlePath.PatchHost + "audio/a2d_ms0002", 4);
 		Assert.True(fetcher.usable);
 		Host.Run(() => fetcher.IsReady);
@@ -95,7 +95,7 @@ public class BundleTests
 	public void DownloadFetchesByOrderRetriesAFailureAndSkipsStoredVersions()
 	{
 		PlayerPrefs.DeleteAll();
-		Host.Server.requests.Clear();
+		Host.Server.ClearRequests();
 		AbVersionHolder holder = AbVersionHolder.Instance;
 		MonoBehaviour runner = new GameObject("runner").AddComponent<UJPlugin>();
 		string audio = Path.Combine(Host.PatchDir, "Android/audio/a2d_ms0002.abd");
@@ -129,13 +129,13 @@ public class BundleTests
 		Assert.Equal(2, PlayerPrefs.GetInt("audio/a2d_ms0002", -1));
 		Assert.NotNull(holder.FetcherCache["gui/fonts/zh_font"].assetBundle);
 
-		requests.Clear();
+		Host.Server.ClearRequests();
 		done = false;
 		holder.Reset();
 		runner.StartCoroutine(holder.init());
 		runner.StartCoroutine(holder.DownloadProcess(null, null, () => done = true));
 		Host.Run(() => done);
 		Assert.Null(holder.ErrorMsg);
-		Assert.Equal(new List<string> { "/Android/ver/abVersionHolder.abd?v=3" }, requests.FindAll(r => r.Contains(".abd")));
+		Assert.Equal(new List<string> { "/Android/ver/abVersionHolder.abd?v=3" }, Host.Server.requests.FindAll(r => r.Contains(".abd")));
 	}
 }

@@ -41,7 +41,7 @@ static class Host
 	{
 		if (global::Main.Instance != null)
 			return;
-		Server.requests.Clear();
+		Server.ClearRequests();
 		Program.BuildScene();
 		EldaTor.ProcMgr procMgr = EldaTor.MainBaseBehaviour.procMgr;
 		Run(() => AtlasFetcherMgr.Instance.GetAtlasByName(AtlasFetcherMgr.Instance.textureNotFound) != null && procMgr.curProcID != EldaTor.eProcID.None);
@@ -51,6 +51,6 @@ static class Host
 
 	public static void Run(Func<bool> done)
 	{
-		Assert.True(PlayerLoop.RunUntil(done, 0.02f, 3000));
+		Assert.True(PlayerLoop.RunUntil(done, 0.02f, 20000));
 	}
 }

@@ -35,7 +35,7 @@ public class LoginTests
 	{
 		PlayerPrefs.DeleteAll();
 		UJLogin_AccBinder login = new UJLogin_AccBinder(NewPlugin());
-		Host.Server.requests.Clear();
+		Host.Server.ClearRequests();
 
 		Assert.Equal("success", Login(login));
 		Assert.Contains("k=8&p={\"0\":\"\",\"1\":0,\"2\":\"eldator\"}", LastParams());

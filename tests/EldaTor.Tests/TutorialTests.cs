@@ -22,6 +22,8 @@ public class TutorialTests
 		PlayerData.instance.beginnerGuideStatus = 0;
 		PlayerData.instance.characterOption = 0;
 		Host.Server.beginnerGuideStatus = 0;
+		procMgr.switchToProc(eProcID.None);
+		Host.Run(() => procMgr.curProcID == eProcID.None);
 		NetRequest.instance.requestCardInfo();
 		Host.Run(() => procMgr.curProcID == eProcID.GachaPage && edu.NowHasEducation && edu.NowMainStep == 1);
 		Assert.Equal(0, PlayerData.instance.pcMgr.GetPCCount());

@@ -72,7 +72,7 @@ public class UiTests
 	public void PanelIsDownloadedOnceThenReusedAndEventsReachTheWindow()
 	{
 		Host.StartGame();
-		Host.Server.requests.Clear();
+		Host.Server.ClearRequests();
 		TestWnd first = new TestWnd("Panel_Advertise");
 		TestWnd second = new TestWnd("Panel_Advertise");
 		first.Create(true);
@@ -185,7 +185,7 @@ public class UiTests
 	public void AtlasIsFetchedOnceForSeveralSpritesAndAFailureGetsTheNotFoundAtlas()
 	{
 		Host.StartGame();
-		Host.Server.requests.Clear();
+		Host.Server.ClearRequests();
 		TestWnd wnd = new TestWnd("Panel_Advertise");
 		GameObject icons = new GameObject("Icons");
 		UISprite[] sprites = new UISprite[3];
