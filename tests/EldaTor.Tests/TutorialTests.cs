@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Threading;
 using EldaTor;
 using UnityEngine;
@@ -5,16 +6,52 @@ using Xunit;
 
 public class TutorialTests
 {
+	const string Center = "_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/";
+
 	static void CloseDialog()
 	{
-		ProcMgr procMgr = MainBaseBehaviour.procMgr;
-		Host.Run(() => !procMgr.IsLockInput() && GameObject.Find("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Dialog(Clone)") != null);
+		Touch(Center + "Panel_Dialog(Clone)/FullScreenReceiver");
+	}
+
+	static void Touch(string path)
+	{
+		Host.Run(() => !MainBaseBehaviour.procMgr.IsLockInput() && GameObject.Find(path) != null);
+		float readUntil = Time.time + 1;
+		Host.Run(() => Time.time >= readUntil && !MainBaseBehaviour.procMgr.IsLockInput());
 		Thread.Sleep(250);
-		GameObject.Find("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Dialog(Clone)/FullScreenReceiver").SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// Stands in for a screen this program has no class for (main page, card menu and list, team, map, shop, the card's
+	// material windows), as for the gacha page: only the call it hands the tutorial once shown or touched.
+	static void ScreenHandsOn(eProcID shown, int times = 1)
+	{
+		for (int i = 0; i < times; ++i)
+		{
+			Host.Run(() => MainBaseBehaviour.procMgr.curProcID == shown && !MainBaseBehaviour.procMgr.IsLockInput());
+			PlayerData.instance.educationMgr.CheckNeedEducation();
+		}
+	}
+
+	// Steps 5 and 7: main page, card menu, card list (its choice of the main card opens card 1's screen), material
+	// windows, then the bottom bar's highlighted OK touched twice, around a dialog.
+	static void CardLesson()
+	{
+		ScreenHandsOn(eProcID.MainPage);
+		CloseDialog();
+		ScreenHandsOn(eProcID.MainPage, 2);
+		Host.Run(() => !MainBaseBehaviour.procMgr.IsLockInput());
+		MainBaseBehaviour.procMgr.switchToProc(eProcID.CardInfo, new ArrayList { DefConst.CardInfoParamType.ViewCard, PlayerData.instance.pcMgr.GetPC(1) });
+		ScreenHandsOn(eProcID.CardInfo);
+		CloseDialog();
+		ScreenHandsOn(eProcID.CardInfo, 2);
+		Touch(Center + "Panel_EduBtn(Clone)/Btn_Touch");
+		CloseDialog();
+		Touch(Center + "Panel_EduBtn(Clone)/Btn_Touch");
 	}
 
 	[Fact]
-	public void NewPlayerRunsTheStartAndTheFirstFightUpToTheMainPage()
+	public void NewPlayerRunsStepOneToNine()
 	{
 		Host.StartGame();
 		ProcMgr procMgr = MainBaseBehaviour.procMgr;
@@ -53,10 +90,78 @@ public class TutorialTests
 		Assert.Equal(3, edu.NowMainStep);
 		Assert.Equal(2, PlayerData.instance.deckMgr.GetDecks()[0, 2]);
 		Assert.True(procMgr.mainWnd.visible);
+
+		// Step 3: the team.
+		ScreenHandsOn(eProcID.MainPage);
+		CloseDialog();
+		ScreenHandsOn(eProcID.MainPage, 5);
+		CloseDialog();
+		CloseDialog();
+		Host.Run(() => Host.Server.beginnerGuideStatus == 3 && procMgr.curProcID == eProcID.Map);
+		Assert.Equal(-1, PlayerData.instance.deckMgr.GetDecks()[3, 5]);
+
+		// Step 4: the second fight, from the map.
+		ScreenHandsOn(eProcID.Map, 2);
+		Assert.Equal(2, Main.Instance.fightMgr.educationFightID);
+		CloseDialog();
+		Host.Run(() => Host.Server.beginnerGuideStatus == 4 && procMgr.curProcID == eProcID.MainPage);
+		Assert.Equal(3003u, PlayerData.instance.pcMgr.GetPC(4).CardID);
+
+		// Step 5: card 1 levels up twice through the bottom bar's highlighted OK.
+		CardLesson();
+		Assert.Null(PlayerData.instance.pcMgr.GetPC(4));
+		Assert.Equal(3, PlayerData.instance.pcMgr.GetPC(1).level);
+		Assert.False(GameObject.Find(Center + "Panel_Dialog(Clone)").transform.Find("FullScreenReceiver").gameObject.activeSelf);
+		ScreenHandsOn(eProcID.CardInfo);
+		CloseDialog();
+
+		// Step 6: the shop.
+		Host.Run(() => Host.Server.beginnerGuideStatus == 5 && procMgr.curProcID == eProcID.MainPage);
+		ScreenHandsOn(eProcID.MainPage);
+		CloseDialog();
+		ScreenHandsOn(eProcID.MainPage);
+		ScreenHandsOn(eProcID.Shop);
+		CloseDialog();
+		ScreenHandsOn(eProcID.Shop);
+		CloseDialog();
+
+		// Step 7: card 1, raised to level 20, evolves twice with its copy.
+		Host.Run(() => Host.Server.beginnerGuideStatus == 6 && procMgr.curProcID == eProcID.MainPage);
+		Assert.Equal(20, PlayerData.instance.pcMgr.GetPC(1).level);
+		Assert.Equal(PlayerData.instance.pcMgr.GetPC(1).CardID, PlayerData.instance.pcMgr.GetPC(4).CardID);
+		CardLesson();
+		Assert.Equal(3, PlayerData.instance.pcMgr.GetPC(1).nowRare);
+		CloseDialog();
+		CloseDialog();
+
+		// Step 8: the third fight.
+		Host.Run(() => Host.Server.beginnerGuideStatus == 7 && procMgr.curProcID == eProcID.Map);
+		ScreenHandsOn(eProcID.Map, 2);
+		Assert.Equal(3, Main.Instance.fightMgr.educationFightID);
+		CloseDialog();
+
+		// Step 9: the gacha page hands back the team name and the naming steps.
+		Host.Run(() => Host.Server.beginnerGuideStatus == 8);
+		CloseDialog();
+		Host.Run(() => procMgr.curProcID == eProcID.GachaPage);
+		Assert.Equal(0, PlayerData.instance.pcMgr.GetPCCount());
+		edu.TeamName = "named";
+		edu.OrderStep = 2;
+		edu.CheckNeedEducation();
+		CloseDialog();
+		CloseDialog();
+		Host.Run(() => !edu.NowHasEducation && procMgr.curProcID == eProcID.MainPage);
+		Assert.Equal(9, Host.Server.beginnerGuideStatus);
+		Assert.Equal("named", PlayerData.instance.nickName);
+		Assert.Equal((3, -1), (PlayerData.instance.deckMgr.GetDecks()[2, 1], PlayerData.instance.deckMgr.GetDecks()[3, 5]));
+		Assert.Equal(1, PlayerData.instance.firstGachaEducation);
+		Assert.Equal(1, Main.Instance.fightMgr.fightSpeed);
+		Assert.True(procMgr.mainWnd.visible);
+		Host.Run(() => !procMgr.IsLockInput());
 	}
 
 	[Fact]
-	public void LockProcessFreesInputAfterTwoSeconds()
+	public void LockProcessFreesInputAfterTwoSecondsAndADialogClosesAfterItsWaitTime()
 	{
 		Host.StartGame();
 		ProcMgr procMgr = MainBaseBehaviour.procMgr;
@@ -69,5 +174,14 @@ public class TutorialTests
 			PlayerLoop.Step(0.02f);
 		Assert.True(procMgr.IsLockInput());
 		Host.Run(() => !procMgr.IsLockInput());
+
+		bool closed = false;
+		procMgr.SetDialogWaitTime(1.0f);
+		procMgr.ShowDialog(43, () => closed = true);
+		PlayerLoop.Step(0.02f);
+		GameObject.Find(Center + "Panel_Dialog(Clone)/FullScreenReceiver").SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Assert.False(closed);
+		CloseDialog();
+		Assert.True(closed);
 	}
 }

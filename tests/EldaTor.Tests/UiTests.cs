@@ -153,14 +153,14 @@ public class UiTests
 	{
 		Host.StartGame();
 		ProcMgr procMgr = MainBaseBehaviour.procMgr;
-		ProcMgr.procTypes[eProcID.Shop] = typeof(RecordProc);
-		ProcMgr.procTypes[eProcID.Map] = typeof(RecordProc);
+		ProcMgr.procTypes[eProcID.Config] = typeof(RecordProc);
+		ProcMgr.procTypes[eProcID.Friend] = typeof(RecordProc);
 		RecordProc.calls.Clear();
-		procMgr.switchToProc(eProcID.Shop, new ArrayList { 1 });
-		procMgr.pushAndSwitchToProc(eProcID.Map, new ArrayList { 2 });
+		procMgr.switchToProc(eProcID.Config, new ArrayList { 1 });
+		procMgr.pushAndSwitchToProc(eProcID.Friend, new ArrayList { 2 });
 		procMgr.popAndSwitchToProc(new ArrayList { 3 }, false);
-		Assert.Equal(new List<string> { "Shop:create", "Shop:read:1", "Shop:init", "Shop:show", "Shop:hide", "Map:create", "Map:read:2", "Map:init", "Map:show", "Map:hide", "Shop:read:3", "Shop:init", "Shop:show" }, RecordProc.calls);
-		Assert.Equal(eProcID.Shop, procMgr.getCurProcID());
+		Assert.Equal(new List<string> { "Config:create", "Config:read:1", "Config:init", "Config:show", "Config:hide", "Friend:create", "Friend:read:2", "Friend:init", "Friend:show", "Friend:hide", "Config:read:3", "Config:init", "Config:show" }, RecordProc.calls);
+		Assert.Equal(eProcID.Config, procMgr.getCurProcID());
 
 		DefConst.MsgBoxBtnID? answer = null;
 		procMgr.ShowMsgBox("title", "text", new string[] { "yes", "no" }, id => answer = id);

@@ -20,7 +20,6 @@ namespace EldaTor
 		{
 			_row = DesignTableMgr.Instance.GetDialogData(id);
 			_cb = cb;
-			_closableTime = 0;
 			if (createstate == (int)createstat.LOADEND)
 				V_Create();
 			Show();
