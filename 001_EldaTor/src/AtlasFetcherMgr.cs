@@ -421,6 +421,7 @@ public class AtlasFetcherMgr {
         }
         else if (!_AFdata.Value.fetcher.error.Equals(string.Empty))
         {
+            _bDownloadNext = true;
             foreach (KeyValuePair<int, AssignSpriteAtlas> pair in fetchingTex[_AFdata.Key].Sprite)
             {
                 if (atlasMap.ContainsKey(textureNotFound))

@@ -105,6 +105,22 @@ public class UiTests
 		Application.RegisterLogCallback(null);
 		Assert.Contains(warnings, w => w.StartsWith("loose") && w.EndsWith("onClick"));
 		Assert.Empty(first.events);
+
+		WndMessageBox box = MainBaseBehaviour.procMgr.msgBoxWnd;
+		Host.Run(() => box.createstate == (int)createstat.LOADEND);
+		box.SetBlackMask(true);
+		string boxPath = "_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_MsgBox(Clone)/";
+		Assert.NotNull(GameObject.Find(boxPath + "BlackMask"));
+		Assert.Null(GameObject.Find(boxPath + "Label_Text"));
+		Assert.Null(GameObject.Find(boxPath + "Btn1"));
+		box.SetBlackMask(false);
+		Assert.False(box.visible);
+		box.SetBlackMask(true);
+		box.ShowMsgBox("title", "text", new string[] { "ok" }, null);
+		Assert.Null(GameObject.Find(boxPath + "BlackMask"));
+		Assert.NotNull(GameObject.Find(boxPath + "Label_Text"));
+		Assert.NotNull(GameObject.Find(boxPath + "Btn1"));
+		box.Hide();
 	}
 
 	[Fact]
@@ -112,6 +128,7 @@ public class UiTests
 	{
 		Host.StartGame();
 		UIMgr ui = UIMgr.Instance;
+		Host.Run(() => ui.DLFinish);
 		List<UIMgr.Panel> saved = new List<UIMgr.Panel>(ui.PanelPool);
 		ui.PanelPool.Clear();
 		TestWnd keep = new TestWnd("Panel_Keep");
@@ -127,9 +144,12 @@ public class UiTests
 		foreach (TestWnd w in new TestWnd[] { keep, hiddenA, loading, shown, hiddenB, hiddenC })
 			ui.PanelPool.Add(new UIMgr.Panel(new GameObject(w == keep ? "Panel_Keep" : "Panel"), w));
 		ui.PanelPool.Add(new UIMgr.Panel(new GameObject("Panel"), null));
-		while (ui.PanelPool.Count < UjApplicationSetting.MaxPanelNumber + 2)
+		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
+		ui.PanelPool.Insert(0, saved.Find(p => p.WndClass is WndLoadingCircle));
+		while (ui.PanelPool.Count < UjApplicationSetting.MaxPanelNumber + 3)
 		{
 			TestWnd filler = new TestWnd("Panel_F");
+			filler.createstate = (int)createstat.LOADEND;
 			filler.visible = true;
 			ui.PanelPool.Add(new UIMgr.Panel(new GameObject("Panel"), filler));
 		}
@@ -146,6 +166,11 @@ public class UiTests
 		}
 		Assert.Equal(new int[] { 0, 1, 0, 0, 1, 0 }, new int[] { keep.destroyed, hiddenA.destroyed, loading.destroyed, shown.destroyed, hiddenB.destroyed, hiddenC.destroyed });
 		Assert.Equal((int)createstat.NONE, hiddenA.createstate);
+
+		MainBaseBehaviour.procMgr.ShowLoadingCircle("wait", false);
+		GameObject circle = GameObject.Find("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_LoadingCircle(Clone)");
+		Assert.Equal("wait", circle.transform.Find("Label_Text").GetComponent<UILabel>().text);
+		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
 	}
 
 	[Fact]
@@ -205,6 +230,18 @@ public class UiTests
 		Assert.Same(sprites[0].atlas, AtlasFetcherMgr.Instance.GetAtlas("iba201"));
 		Assert.Same(AtlasFetcherMgr.Instance.GetAtlasByName("IconGeneric_TextureNotFound"), sprites[2].atlas);
 		Assert.Equal("IconGeneric_TextureNotFound", sprites[2].spriteName);
+
+		for (int i = 0; i < 2; ++i)
+		{
+			sprites[i] = new GameObject("late" + i).AddComponent<UISprite>();
+			sprites[i].transform.parent = icons.transform;
+		}
+		wnd.AssignUISpriteAtlas("missing", "Icon", sprites[0], true);
+		Host.Run(() => sprites[0].atlas != null);
+		wnd.AssignUISpriteAtlas("iba101", "Icon", sprites[1], true);
+		Host.Run(() => sprites[1].atlas != null);
+		Assert.Equal("IconGeneric_TextureNotFound", sprites[0].spriteName);
+		Assert.Equal("iba101", sprites[1].spriteName);
 	}
 
 	[Fact]
@@ -248,6 +285,16 @@ public class UiTests
 		sound.OnEnableSound();
 		sound.OnDisableSound();
 		Assert.Equal(2, NGUITools.playedSounds.Count);
+
+		TestWnd popup = new TestWnd("Panel_BackpackPopup");
+		popup.Create(true);
+		Host.Run(() => popup.createstate == (int)createstat.LOADEND);
+		NGUITools.playedSounds.Clear();
+		popup.Show();
+		popup.Show();
+		popup.Hide();
+		popup.Destroy();
+		Assert.Equal(new List<string> { "a2d_sn1001", "a2d_sn1001" }, NGUITools.playedSounds.ConvertAll(c => c.name));
 
 		GameObject root = GameObject.Find("_GameEntry/2dGUIRoot");
 		Vector3 scale = root.transform.localScale;

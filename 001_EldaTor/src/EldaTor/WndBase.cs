@@ -42,6 +42,8 @@ namespace EldaTor
 				bridge.BindBridgeWnd(this);
 			V_Create();
 			createstate = (int)createstat.LOADEND;
+			// Hidden until visible is set, so a shown panel counts as newly shown for its sound.
+			_panelGameObj.SetActive(false);
 			visible = !hide || _visible;
 		}
 
@@ -52,7 +54,20 @@ namespace EldaTor
 			{
 				_visible = value;
 				if (_panelGameObj == null)
+				{
+					// A panel that UIMgr.CheckToReleaseUI destroyed is created again on show.
+					if (value && createstate == (int)createstat.NONE)
+						Create(false);
 					return;
+				}
+				UIPanelSound sound = _panelGameObj.GetComponent<UIPanelSound>();
+				if (sound != null && _panelGameObj.activeSelf != value)
+				{
+					if (value)
+						sound.OnEnableSound();
+					else
+						sound.OnDisableSound();
+				}
 				_panelGameObj.SetActive(value);
 				V_postVisible(value);
 			}

@@ -24,6 +24,7 @@ namespace EldaTor
 			_text = text;
 			_btnTexts = btnTexts;
 			_cb = cb;
+			_bBlackMask = false;
 			if (createstate == (int)createstat.LOADEND)
 				Refresh();
 			Show();
@@ -31,26 +32,34 @@ namespace EldaTor
 
 		void Refresh()
 		{
+			_panelGameObj.transform.Find("BlackMask").gameObject.SetActive(_bBlackMask);
+			_panelGameObj.transform.Find("Label_Title").gameObject.SetActive(!_bBlackMask);
+			_panelGameObj.transform.Find("Label_Text").gameObject.SetActive(!_bBlackMask);
 			_panelGameObj.transform.Find("Label_Title").GetComponent<UILabel>().text = _title;
 			_panelGameObj.transform.Find("Label_Text").GetComponent<UILabel>().text = _text;
 			for (int i = 0; i < BtnCount; ++i)
 			{
-				_btns[i].SetActive(i < _btnTexts.Length);
+				_btns[i].SetActive(!_bBlackMask && i < _btnTexts.Length);
 				if (i < _btnTexts.Length)
 					_btns[i].transform.Find("Label").GetComponent<UILabel>().text = _btnTexts[i];
 			}
 		}
 
+		/// <summary>
+		/// Shows the panel with only its mask, or hides it again; a message box shown meanwhile drops the mask.
+		/// </summary>
 		public void SetBlackMask(bool bShow)
 		{
+			if (!bShow && !_bBlackMask)
+				return;
 			_bBlackMask = bShow;
 			if (createstate == (int)createstat.LOADEND)
-				_panelGameObj.transform.Find("BlackMask").gameObject.SetActive(bShow);
+				Refresh();
+			visible = bShow;
 		}
 
 		protected override void V_Create()
 		{
-			_panelGameObj.transform.Find("BlackMask").gameObject.SetActive(_bBlackMask);
 			for (int i = 0; i < BtnCount; ++i)
 				_btns[i] = _panelGameObj.transform.Find("Btn" + (i + 1)).gameObject;
 			Refresh();
