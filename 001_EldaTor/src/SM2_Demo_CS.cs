@@ -45,8 +45,8 @@ public class SM2_Demo_CS:MonoBehaviour {
 		Vector3 oldSize = coll.size;
 		coll.size = new Vector3(newWidth, newHeight, 0.1f);
 		// Shifting the centre by half the size change, x positive and y negative, keeps the
-		// top-left fixed: growing width 2 to 4 moves the centre x by -1.
-		coll.center += Vector3.Scale(oldSize - coll.size, new Vector3(0.5f, -0.5f, 1));
+		// top-left fixed: growing width 2 to 4 moves the centre x by 1.
+		coll.center += Vector3.Scale(coll.size - oldSize, new Vector3(0.5f, -0.5f, 1));
 	}
 	
 	// Choose a random pose for the pose-shuffle Sprite and display the pose number

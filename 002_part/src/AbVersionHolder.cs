@@ -677,7 +677,7 @@ public class AbVersionHolder
 	/// <returns></returns>
 	public ABDownloadTypes GetAbDownloadType(string url)
 	{
-		string path = url.Substring(AssetbundlePath.PatchHost.Length - 1);
+		string path = url.Substring(AssetbundlePath.PatchHost.Length);
 		if (_tagToVerDic.ContainsKey(path))
 		{
 			ABDownloadTypes downloadType = _tagToVerDic[path].downloadType;
@@ -695,7 +695,7 @@ public class AbVersionHolder
 	/// <returns></returns>
 	public int GetAbDownloadOrder(string url)
 	{
-		string path = url.Substring(AssetbundlePath.PatchHost.Length - 1);
+		string path = url.Substring(AssetbundlePath.PatchHost.Length);
 		if (_tagToVerDic.ContainsKey(path))
 		{
 			int nDownloadOrder = _tagToVerDic[path].nDownloadOrder;

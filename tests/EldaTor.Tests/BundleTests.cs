@@ -119,6 +119,8 @@ public class BundleTests
 		Assert.True(closed);
 		Assert.True(holder.DownloadComplete);
 		Assert.Equal(2, holder.GetAbVersion(AssetbundlePath.PatchHost + "audio/a2d_ms0002"));
+		Assert.Equal(ABDownloadTypes.ABType_Preload_NoReleaseAB, holder.GetAbDownloadType(AssetbundlePath.PatchHost + "gui/fonts/zh_font"));
+		Assert.Equal(1, holder.GetAbDownloadOrder(AssetbundlePath.PatchHost + "gui/fonts/zh_font"));
 		Assert.Equal(new List<int> { 0, 100, 100 }, percents.FindAll(p => p == 0 || p == 100));
 		Assert.Equal(percents.GetRange(0, percents.Count - 1), percents.GetRange(0, percents.Count - 1).OrderBy(p => p));
 		List<string> requests = Host.Server.requests;

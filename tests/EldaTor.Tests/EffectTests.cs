@@ -83,6 +83,7 @@ public class EffectTests
 	public void FightDataQueuesTheSkillEffectsAndProtectsTheOwnerTeams()
 	{
 		EffectObjectPoolMgr pool = Pool();
+		Host.Server.ClearRequests();
 		gDefines.FightCard[] team = { new gDefines.FightCard { nCardID = 1 } };
 		pool.SetTeamData(team, true);
 		Assert.Equal(new List<string> { "fx_skill_11", "fx_skill_12", "fx_combo_21" }, pool.ProtectedList);
@@ -102,6 +103,9 @@ public class EffectTests
 		string[] queued = { "fx_skill_13", "fx_skill_14", "fx_skill_15", "fx_combo_22", "fx_drop_01", "fx_drop_02" };
 		Host.Run(() => System.Array.TrueForAll(queued, pool.IsExist));
 		Assert.All(queued, name => Assert.False(((GameObject)pool.GetObject(name)).activeSelf));
+		Host.Run(() => AtlasFetcherMgr.Instance.GetAtlasByName("Icon_Combo_01") != null && AtlasFetcherMgr.Instance.GetAtlasByName("Icon_Combo_02") != null);
+		Assert.Contains("/Android/_ngui/atlases/Icon/Icon_Combo_01.abd?v=1", Host.Server.requests);
+		Assert.Contains("/Android/_ngui/atlases/Icon/Icon_Combo_02.abd?v=1", Host.Server.requests);
 	}
 
 	[Fact]
@@ -114,7 +118,8 @@ public class EffectTests
 		label.text = "Poses";
 		GameObject resizingObj = new GameObject("resizing");
 		BoxCollider box = resizingObj.AddComponent<BoxCollider>();
-		box.size = new Vector3(2, 2, 0.1f);
+		box.size = new Vector3(3, 1, 0.1f);
+		box.center = new Vector3(1.5f, -0.5f, 0);
 		PackedSprite resizing = resizingObj.AddComponent<PackedSprite>();
 		PackedSprite funky = new GameObject("funky").AddComponent<PackedSprite>();
 		funky.animations = new UVAnimation[] { new UVAnimation { name = "Look up", frameCount = 3, framerate = 10 }, new UVAnimation { name = "Munch", frameCount = 2, framerate = 10 } };
@@ -139,9 +144,9 @@ public class EffectTests
 		Assert.False(funky.IsAnimating());
 		Host.Run(() => funky.IsAnimating());
 
-		resizing.SetSize(4, 2);
-		Assert.Equal(new Vector3(4, 2, 0.1f), box.size);
-		Assert.Equal(new Vector3(-1, 0, 0), box.center);
+		resizing.SetSize(5, 4);
+		Assert.Equal(new Vector3(5, 4, 0.1f), box.size);
+		Assert.Equal(new Vector3(2.5f, -2, 0), box.center);
 	}
 
 	[Fact]
