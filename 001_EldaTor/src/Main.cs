@@ -14,6 +14,7 @@ public class Main : MainBaseBehaviour
 	public FightMgr fightMgr = new FightMgr();
 	public ActivityDataMgr activityDataMgr = new ActivityDataMgr();
 	public BackgroundMgr backgroundMgr = new BackgroundMgr();
+	public GameAppCustomUrl appCustomUrl = new GameAppCustomUrl();
 
 	bool _bNguiLoaderDone = false;
 	string _lastProgress = string.Empty;
@@ -22,6 +23,7 @@ public class Main : MainBaseBehaviour
 	{
 		Instance = this;
 		procMgr = new ProcMgr();
+		appCustomUrl.initialize();
 	}
 
 	void Start()

@@ -23,8 +23,8 @@ public class NetRequest
 	{
 		URLBuilder.Init(GameServer);
 		URLBuilder.AddParam("k", (int)cmd);
-		URLBuilder.AddParam("p", p.ToJson());
-		Main.Instance.StartCoroutine(WaitReply(new WWW(URLBuilder.escapeURL)));
+		URLBuilder.AddParamEscape("p", p.ToJson());
+		Main.Instance.StartCoroutine(WaitReply(new WWW(URLBuilder.URL)));
 	}
 
 	IEnumerator WaitReply(WWW www)

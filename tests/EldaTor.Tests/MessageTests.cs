@@ -30,24 +30,37 @@ public class MessageTests
 		Assert.Null(bad.args);
 	}
 
+	// The launch URL as Main reads it when the engine makes it; the running game's Main is put back.
+	static GameAppCustomUrl Launch(string url)
+	{
+		Main running = Main.Instance;
+		ProcMgr procMgr = MainBaseBehaviour.procMgr;
+		Application.absoluteURL = url;
+		GameObject entry = new GameObject("launch");
+		GameAppCustomUrl launched = entry.AddComponent<Main>().appCustomUrl;
+		Object.DestroyImmediate(entry);
+		Main.Instance = running;
+		MainBaseBehaviour.procMgr = procMgr;
+		return launched;
+	}
+
 	[Fact]
 	public void AppCustomUrlParsesTheLaunchUrl()
 	{
 		try
 		{
-			Application.absoluteURL = "eldatordev://?code=ab&lone&ref=fb=1&empty=";
-			GameAppCustomUrl url = new GameAppCustomUrl();
-			url.initialize();
+			GameAppCustomUrl url = Launch("eldatordev://?code=ab&lone&ref=fb=1&empty=");
 			Assert.True(url.isLaunchedByURL);
 			Assert.Equal("eldatordev", url.launchScheme);
 			Assert.Equal("ab", url.GetParamByID("code"));
 			Assert.Equal(string.Empty, url.GetParamByID("empty"));
 			Assert.False(url.appQueryParamMap.ContainsKey("lone"));
 			Assert.False(url.appQueryParamMap.ContainsKey("ref"));
+			GameAppCustomUrl gift = Launch("eldator://?gift=A1&ch=line");
+			Assert.Equal("A1", gift.GetParamByID("gift"));
+			Assert.Equal("line", gift.GetParamByID("ch"));
 
-			Application.absoluteURL = string.Empty;
-			GameAppCustomUrl notLaunched = new GameAppCustomUrl();
-			notLaunched.initialize();
+			GameAppCustomUrl notLaunched = Launch(string.Empty);
 			Assert.False(notLaunched.isLaunchedByURL);
 			Assert.Equal(string.Empty, notLaunched.GetParamByID("code"));
 		}

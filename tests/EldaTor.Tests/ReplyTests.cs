@@ -235,5 +235,26 @@ public class ReplyTests
 		Assert.Equal(new[] { "169:0" }, Send(eNetCmd.NC_UPDATE_DECK_REPLY, "\"status\":0"));
 		Assert.False(MainBaseBehaviour.procMgr.msgBoxWnd.visible);
 		Assert.Equal(new[] { null, DefConst.DefString.ErrorCode + 7 }, Box(eNetCmd.NC_UPDATE_DECK_REPLY, "\"status\":7"));
+
+		// A typed team name reaches the server as typed; its reply, with the tutorial set aside, only hides the loading circle.
+		EducationManager edu = PlayerData.instance.educationMgr;
+		bool hasEducation = edu.NowHasEducation;
+		int serverStatus = Host.Server.beginnerGuideStatus;
+		string circle = "_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_LoadingCircle(Clone)";
+		edu.NowHasEducation = false;
+		try
+		{
+			MainBaseBehaviour.procMgr.ShowLoadingCircle(string.Empty, false);
+			Host.Run(() => GameObject.Find(circle) != null);
+			NetRequest.instance.requestBeginnerGuildStatus("9", "Neko+Cat R&D #1 100%");
+			Host.Run(() => GameObject.Find(circle) == null);
+			string sent = Host.Server.requests.FindLast(r => r.Contains("k=126&"));
+			Assert.Equal("{\"0\":\"9\",\"1\":\"Neko+Cat R&D #1 100%\"}", System.Web.HttpUtility.ParseQueryString(new Uri("http://h" + sent).Query)["p"]);
+		}
+		finally
+		{
+			edu.NowHasEducation = hasEducation;
+			Host.Server.beginnerGuideStatus = serverStatus;
+		}
 	}
 }

@@ -161,6 +161,14 @@ public class UiTests
 		procMgr.popAndSwitchToProc(new ArrayList { 3 }, false);
 		Assert.Equal(new List<string> { "Config:create", "Config:read:1", "Config:init", "Config:show", "Config:hide", "Friend:create", "Friend:read:2", "Friend:init", "Friend:show", "Friend:hide", "Config:read:3", "Config:init", "Config:show" }, RecordProc.calls);
 		Assert.Equal(eProcID.Config, procMgr.getCurProcID());
+		string bag = "_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Backpack(Clone)";
+		procMgr.pushAndSwitchToProc(eProcID.Backpack, new ArrayList { (int)ProcBackpack.WindowType.CHOOSELIST });
+		Host.Run(() => procMgr.curProcID == eProcID.Backpack && GameObject.Find(bag) != null && GameObject.Find(bag).transform.localPosition == Vector3.zero);
+		GameObject bagPanel = GameObject.Find(bag);
+		procMgr.popAndSwitchToProc(new ArrayList { 4 }, true);
+		Host.Run(() => procMgr.curProcID == eProcID.Config);
+		Assert.Equal("Config:read:4", RecordProc.calls[RecordProc.calls.Count - 3]);
+		Assert.True(bagPanel == null);
 
 		DefConst.MsgBoxBtnID? answer = null;
 		procMgr.ShowMsgBox("title", "text", new string[] { "yes", "no" }, id => answer = id);

@@ -28,6 +28,7 @@ namespace EldaTor
 		eProcID _nextProcID;
 		ArrayList _nextParList;
 		ProcMessageBox _sysProc;
+		ProcBase _destroyProc;
 
 		public ProcBase curProc = null;
 		public eProcID curProcID = eProcID.None;
@@ -92,22 +93,23 @@ namespace EldaTor
 		/// </summary>
 		public void popAndSwitchToProc(ArrayList tmpParList, bool bDestroyCur)
 		{
-			ProcBase leaving = curProc;
+			_destroyProc = bDestroyCur ? curProc : null;
 			switchToProc(_procStack.Pop(), tmpParList);
-			if (bDestroyCur && leaving != null)
-			{
-				leaving.Destroy();
-				_procList.Remove(leaving.procID);
-			}
 		}
 
 		/// <summary>
-		/// Hides the proc that slid out; the next one starts once its windows have loaded.
+		/// Hides the proc that slid out, and destroys it when the pop asked so; the next one starts once its windows have loaded.
 		/// </summary>
 		public void finishTransformSceneOut()
 		{
 			if (curProc != null)
 				curProc.Hide();
+			if (_destroyProc != null)
+			{
+				_destroyProc.Destroy();
+				_procList.Remove(_destroyProc.procID);
+				_destroyProc = null;
+			}
 			curProc = GetProc(_nextProcID);
 			curProcID = _nextProcID;
 			if (curProc.IsWndLoading())
