@@ -13,6 +13,9 @@ public class Equipment
 	public void setWearing(uint pos, PC pc)
 	{
 		bool bTakeOff = (wearingCardUid == pc.UID);
+		Equipment released = PlayerData.instance.equipmentMgr.GetEquipment((uint)pc.GetEquipmentIDByPosition((int)pos));
+		if (!bTakeOff && released != null)
+			released.wearingCardUid = 0;
 		wearingCardUid = bTakeOff ? 0 : pc.UID;
 		int equipUID = bTakeOff ? 0 : (int)UID;
 		Equipment worn = bTakeOff ? null : this;

@@ -22,6 +22,9 @@ public class Item
 			return false;
 		amount--;
 		PlayerData.instance.backpackMgr.UpdateItem(ID, this);
+		if (type == 4 && extraData.ContainsKey("card"))
+			for (int i = 0; i < extraData["card"].Count; i++)
+				PlayerData.instance.pcMgr.AddPC(new PC().CreatePCFromJsonData(extraData["card"][i.ToString()]));
 		return true;
 	}
 }

@@ -241,8 +241,10 @@ public class ProcBackpack : EldaTor.ProcBase
 			Item itemIfHave = PlayerData.instance.backpackMgr.GetItem (costItem[0].ID);
 			// The same costs are deducted locally that AfterSelectEquipmentUpgrade checked before
 			// the request was sent.
-			itemIfHave.amount -= costItem[0].amount;
-		    PlayerData.instance.backpackMgr.UpdateItem(itemIfHave.ID, itemIfHave);
+			if (itemIfHave != null) {
+				itemIfHave.amount -= costItem[0].amount;
+				PlayerData.instance.backpackMgr.UpdateItem(itemIfHave.ID, itemIfHave);
+			}
 			PlayerData.instance.bean -= (int)costItem[1].amount;
 			PlayerData.instance.gold -= (int)costItem[2].amount;
 			EldaTor.MainBaseBehaviour.procMgr.RefreshUserInfo();

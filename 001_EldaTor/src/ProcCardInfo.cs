@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using EldaTor;
 
 /// <summary>
@@ -25,7 +26,8 @@ public class ProcCardInfo : ProcBase
 	}
 
 	/// <summary>
-	/// [ViewCard, card] or [SHOP, card, cards, open type, window type]; [EQUIPMENT, ...] comes back from the backpack.
+	/// [ViewCard, card] or [SHOP, card, cards, open type, window type]; [EQUIPMENT, position, uid] comes back from the
+	/// backpack: that piece goes on the card, or comes off when the card wears it.
 	/// </summary>
 	public override void ReadParamater(ArrayList tmpParList)
 	{
@@ -35,6 +37,15 @@ public class ProcCardInfo : ProcBase
 			showData = (PC)tmpParList[1];
 		if (paramType == DefConst.CardInfoParamType.SHOP)
 			_nowWnd = (DefConst.CardInfoOpenWndType)tmpParList[4];
+		if (paramType == DefConst.CardInfoParamType.EQUIPMENT)
+		{
+			Equipment equipment = PlayerData.instance.equipmentMgr.GetEquipment((uint)(int)tmpParList[2]);
+			equipment.setWearing((uint)(DefConst.EquipmentPositionType)tmpParList[1], showData);
+			Dictionary<uint, uint> equipDictionary = new Dictionary<uint, uint>();
+			equipDictionary.Add(equipment.UID, equipment.wearingCardUid);
+			MainBaseBehaviour.procMgr.ShowLoadingCircle(DefConst.DefString.NowLoading, false);
+			NetRequest.instance.requestEquipWithEquipment(equipDictionary);
+		}
 	}
 
 	public override void InitSetting()
@@ -45,6 +56,7 @@ public class ProcCardInfo : ProcBase
 
 	public override void Show()
 	{
+		MainBaseBehaviour.procMgr.ShowMainTitleBarByType(string.Empty, DefConst.TitleBtnType.RETURN, DefConst.TitleBtnType.NONE, onClickCancel, null);
 		_bottomWnd.Show();
 		Refresh();
 		ObserverLinker_Destroy();

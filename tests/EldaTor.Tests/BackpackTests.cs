@@ -152,6 +152,16 @@ public class BackpackTests : IDisposable
 		Host.Run(() => Find(Perf + "Card1") != null);
 		Assert.Equal(new[] { "1", "8", null }, new[] { Text(Perf + "Card0/Label"), Text(Perf + "Card1/Label"), Text(Perf + "Card2/Label") });
 		Assert.Equal((false, true), (Find(Perf + "Card0/New") != null, Find(Perf + "Card1/New") != null));
+		// A revealed card's screen shows a card the player now holds, and its title bar leads back to the reveal.
+		Click(Perf + "Card1");
+		Host.Run(() => Mgr.curProcID == eProcID.CardList_ViewCardInfo && !Mgr.IsLockInput());
+		PC card = ((ProcCardInfo)Mgr.curProc).showData;
+		Assert.Equal((8u, "1,8"), (p.pcMgr.GetPC(card.UID).CardID, string.Join(",", p.CardCollectionList)));
+		p.pcMgr.RemovePC(card.UID - 1);
+		p.pcMgr.RemovePC(card.UID);
+		Click(Ui + "Top/Panel_MainTitle(Clone)/Btn_Left");
+		Rest();
+		Assert.NotNull(Find(Perf + "Card1"));
 		Click(Ui + "Top/Panel_MainTitle(Clone)/Btn_Left");
 		Rest();
 		Assert.Null(Find(Perf));
@@ -230,6 +240,15 @@ public class BackpackTests : IDisposable
 		Click(Box + "Btn1");
 
 		Assert.Equal(new[] { Name(1, 3), Name(3, 1) }, Entries());
+
+		// An accessory needs no special item.
+		p.bean = 20; p.gold = 200;
+		Click(Entry + 1);
+		Click(Popup + "Btn1");
+		Assert.Equal(DS.CheckEquipmentUpgrade, Shown()[1]);
+		Click(Box + "Btn1");
+		Host.Run(() => p.equipmentMgr.GetEquipment(504).level == 2);
+		Assert.Equal((0, 0), (p.bean, p.gold));
 	}
 
 	[Fact]
@@ -250,6 +269,18 @@ public class BackpackTests : IDisposable
 		// The card screen shows its own copy of the card, so only Back can hand it the equipped one.
 		ToMainPage();
 		Mgr.pushAndSwitchToProc(eProcID.CardInfo, new ArrayList { DefConst.CardInfoParamType.ViewCard, new PC { UID = 9003, CardID = 1, nowRare = 2 } });
+		Host.Run(() => Mgr.curProcID == eProcID.CardInfo && ((ProcCardInfo)Mgr.curProc).showData?.UID == 9003);
+		// A piece chosen there goes back to the card screen, which puts it on the card or, when worn, takes it off.
+		foreach (var c in new (int wearing, string button, string sent)[] { (0, DS.Attach, "{\"506\":9003}"), (506, DS.Detach, "{\"506\":0}") })
+		{
+			int count = Sent(eNetCmd.NC_EQUIP_WITH_EQUIPMENT).Count;
+			Open(true, (int)WT.CHOOSE_EQUIPMENT, c.wearing, (int)DefConst.EquipmentPositionType.ARMOR);
+			Click(Entry + 0);
+			Assert.Equal(c.button, Text(Box + "Btn1/Label"));
+			Click(Box + "Btn1");
+			Host.Run(() => Mgr.curProcID == eProcID.CardInfo && Sent(eNetCmd.NC_EQUIP_WITH_EQUIPMENT).Count == count + 1 && Find(Ui + "Center/Panel_LoadingCircle(Clone)") == null);
+			Assert.Equal(c.sent, Sent(eNetCmd.NC_EQUIP_WITH_EQUIPMENT).Last());
+		}
 		Open(true, (int)WT.CHOOSE_EQUIPMENT, 0, (int)DefConst.EquipmentPositionType.ARMOR);
 		Assert.Equal(new[] { Name(2, 1) }, Entries());
 		Click(Bag + "Btn_Back");
@@ -269,6 +300,15 @@ public class BackpackTests : IDisposable
 		Click(Bag + "Btn_Back");
 		Host.Run(() => Mgr.curProcID == eProcID.CardInfo);
 		Assert.Same(pc, ((ProcCardInfo)Mgr.curProc).showData);
+
+		// Another armour put on from the card screen releases the one the card wore.
+		Equipment spare = Gear(507, 2, 2);
+		Open(true, (int)WT.EQUIPMENTLIST, 9003u);
+		Click(Entry + 1);
+		Host.Run(() => spare.wearingCardUid == 9003 && Find(Ui + "Center/Panel_LoadingCircle(Clone)") == null);
+		Assert.Equal((0u, 507), (armor.wearingCardUid, pc.armor));
+		Click(Bag + "Btn_Back");
+		Host.Run(() => Mgr.curProcID == eProcID.CardInfo);
 	}
 
 	[Fact]
