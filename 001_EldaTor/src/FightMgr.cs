@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Runs the tutorial's scripted fights: each round takes ROUND_TIME seconds at fight speed 1.
+/// Stand-in of the fight system, which is not in this part: runs the tutorial's scripted fights as a timer, each round
+/// taking ROUND_TIME seconds at fight speed 1.
 /// </summary>
 public class FightMgr
 {

@@ -10,6 +10,9 @@ public class TutorialTests
 
 	static void CloseDialog()
 	{
+		Host.Run(() => GameObject.Find(Center + "Panel_Dialog(Clone)/FullScreenReceiver") != null);
+		Assert.NotEmpty(GameObject.Find(Center + "Panel_Dialog(Clone)/Label_Speaker").GetComponent<UILabel>().text);
+		Assert.NotEmpty(GameObject.Find(Center + "Panel_Dialog(Clone)/Label_Text").GetComponent<UILabel>().text);
 		Touch(Center + "Panel_Dialog(Clone)/FullScreenReceiver");
 	}
 
@@ -67,22 +70,22 @@ public class TutorialTests
 		Assert.Equal("0", PlayerPrefs.GetString("_sort/checklist"));
 		Assert.Equal("a2d_ms0002", AudioMgr.Instance.musicName);
 
-		// What the gacha page hands the tutorial: the character choice and the team name.
-		edu.countFlag = 0;
+		// What the gacha page hands the tutorial: the second character and the team name.
+		edu.countFlag = 1;
 		edu.TeamName = "team";
 		edu.CheckNeedEducation();
 		Assert.Equal(eProcID.BackGround, procMgr.curProcID);
 		Host.Run(() => GameObject.Find("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Dialog(Clone)") != null);
-		Assert.Equal(DesignTableMgr.Instance.GetDialogData(1001).text, GameObject.Find("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Dialog(Clone)/Label_Text").GetComponent<UILabel>().text);
+		Assert.Equal(DesignTableMgr.Instance.GetDialogData(2001).text, GameObject.Find("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Dialog(Clone)/Label_Text").GetComponent<UILabel>().text);
 		CloseDialog();
 		Host.Run(() => Host.Server.beginnerGuideStatus == 1 && edu.NowMainStep == 2 && edu.OrderStep == 1);
-		Assert.Equal(1, Host.Server.characterOption);
+		Assert.Equal(2, Host.Server.characterOption);
 		Assert.NotNull(PlayerData.instance.pcMgr.GetPC(3));
-		Assert.Equal(26u, PlayerData.instance.pcMgr.GetPC(3).CardID);
+		Assert.Equal(112u, PlayerData.instance.pcMgr.GetPC(3).CardID);
 
 		CloseDialog();
 		Assert.True(Main.Instance.fightMgr.isFighting);
-		Assert.Equal(1, Main.Instance.fightMgr.educationFightID);
+		Assert.Equal(4, Main.Instance.fightMgr.educationFightID);
 		Assert.Equal(string.Empty, AudioMgr.Instance.musicName);
 		Host.Run(() => !Main.Instance.fightMgr.isFighting && procMgr.curProcID == eProcID.BackGround);
 		CloseDialog();
@@ -102,7 +105,7 @@ public class TutorialTests
 
 		// Step 4: the second fight, from the map.
 		ScreenHandsOn(eProcID.Map, 2);
-		Assert.Equal(2, Main.Instance.fightMgr.educationFightID);
+		Assert.Equal(5, Main.Instance.fightMgr.educationFightID);
 		CloseDialog();
 		Host.Run(() => Host.Server.beginnerGuideStatus == 4 && procMgr.curProcID == eProcID.MainPage);
 		Assert.Equal(3003u, PlayerData.instance.pcMgr.GetPC(4).CardID);
@@ -119,7 +122,7 @@ public class TutorialTests
 		Host.Run(() => Host.Server.beginnerGuideStatus == 5 && procMgr.curProcID == eProcID.MainPage);
 		ScreenHandsOn(eProcID.MainPage);
 		CloseDialog();
-		ScreenHandsOn(eProcID.MainPage);
+		Touch(Center + "Panel_EduBtn(Clone)/Btn_Touch");
 		ScreenHandsOn(eProcID.Shop);
 		CloseDialog();
 		ScreenHandsOn(eProcID.Shop);
@@ -137,7 +140,7 @@ public class TutorialTests
 		// Step 8: the third fight.
 		Host.Run(() => Host.Server.beginnerGuideStatus == 7 && procMgr.curProcID == eProcID.Map);
 		ScreenHandsOn(eProcID.Map, 2);
-		Assert.Equal(3, Main.Instance.fightMgr.educationFightID);
+		Assert.Equal(6, Main.Instance.fightMgr.educationFightID);
 		CloseDialog();
 
 		// Step 9: the gacha page hands back the team name and the naming steps.

@@ -42,6 +42,14 @@ namespace EldaTor
 			_panelGameObj.transform.Find("Label_Level").GetComponent<UILabel>().text = PlayerData.instance.level.ToString();
 		}
 
+		/// <summary>
+		/// The touch of the highlighted object goes on with the tutorial.
+		/// </summary>
+		public new void SetEducationButton(string name)
+		{
+			PlayerData.instance.educationMgr.NeedToTouch(FindPanelObject(name), PlayerData.instance.educationMgr.CheckNeedEducation);
+		}
+
 		protected override void V_Create()
 		{
 			RefreshUserInfo();
