@@ -261,11 +261,10 @@ public class AtlasFetcherMgr {
 
 	public void DownLoadAtlas(string spriteName)
 	{
-        // Unlike the sprite overload, iPhone is not in this list and falls to the editor-style
-        // local load.
         if (UjApplicationSetting.isWebPlayer || 
             UjApplicationSetting.IsLoadFromAssetBundle || 
-            UjApplicationSetting.isAndroid )
+            UjApplicationSetting.isAndroid ||
+            UjApplicationSetting.isIPHONE)
 		{
 			if(!fetchingTex.ContainsKey(spriteName))
             {
@@ -364,6 +363,7 @@ public class AtlasFetcherMgr {
 		if(registSprite.ContainsKey(objID))
 		{
 			string fileName = registSprite[objID];
+			fetchingTex[fileName].Sprite[objID].Destory();
 			fetchingTex[fileName].Sprite.Remove(objID);
 			registSprite.Remove(objID);
 		}

@@ -20,7 +20,6 @@ public class FontMgr
     }
 
     public delegate void loadHandler();
-    static loadHandler cbFunc;
 
     public static void LoadFont(string fontPath, loadHandler handler)
     {
@@ -31,13 +30,10 @@ public class FontMgr
             handler();
             return;
         }
-        // Only one callback is kept; a second load started before the first finishes replaces it,
-        // and both coroutines then call the newer handler.
-        cbFunc = handler;
-        Main.Instance.StartCoroutine(loadFontProc(fontPath));
+        Main.Instance.StartCoroutine(loadFontProc(fontPath, handler));
     }
 
-    static IEnumerator loadFontProc(string fontPath)
+    static IEnumerator loadFontProc(string fontPath, loadHandler handler)
     {
         string abVersionHolder = fontPath;
         UjAb.abFetcher FetcherVerHolder = new UjAb.abFetcher(abVersionHolder, -1, false);
@@ -59,14 +55,14 @@ public class FontMgr
                 if (tmpTTF == null)
                 {
                     Debug.LogError(string.Format("Fail to Load {0}", abVersionHolder) + " Font [" + LanguageMgr.instance.getLanguageFont(null) + "] is null!");
-                    yield return 1;
-                    // A bundle with no usable font retries every frame without end.
-                    continue;
+                    handler();
+                    FetcherVerHolder.unload();
+                    break;
                 }
 
                 _fontPool.Add(fontPath, tmpTTF);
                 TrueTypeFont = tmpTTF;
-                cbFunc();
+                handler();
                 FetcherVerHolder.unload();
                 break;
             }
@@ -75,7 +71,7 @@ public class FontMgr
                 Debug.LogError("load font fail , path=" + fontPath);
                 // The handler also runs on failure, with TrueTypeFont left unchanged, so callers
                 // must not assume a new font.
-                cbFunc();
+                handler();
                 break;
             }
             else
@@ -113,9 +109,7 @@ public class FontMgr
             if (target == null)
             {
                 Debug.LogError("Gui Relation Remove err : " + fp);
-                // Stops at the first prefab that will not load, so the later ones keep their font
-                // references.
-                break;
+                continue;
             }
             else
             {

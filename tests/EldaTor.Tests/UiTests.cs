@@ -267,6 +267,11 @@ public class UiTests
 		FontMgr.LoadFont(AssetbundlePath.fontsPath + "none", () => calls++);
 		Host.Run(() => calls == 3);
 		Assert.Same(loaded, FontMgr.TrueTypeFont);
+		string fonts = System.IO.Path.Combine(Host.PatchDir, "Android/gui/fonts/");
+		System.IO.File.Copy(fonts + "../../_ngui/atlases/Icon/iba101.abd", fonts + "no_font.abd", true);
+		FontMgr.LoadFont(AssetbundlePath.fontsPath + "no_font", () => calls++);
+		Host.Run(() => calls == 4);
+		Assert.Same(loaded, FontMgr.TrueTypeFont);
 
 		FontMgr.ApplyNewTrueTypeFont(loaded);
 		Assert.Same(loaded, UILabel.newTrueTypeFont);
