@@ -95,7 +95,7 @@ public static class AssetCacher
         {
             _fetchId = new Dictionary<aAssetSet, abFetcher>();
             _loadCount = loadCount;
-            _loadContents = new List<aAssetSet>(assets);
+            _loadContents = new List<aAssetSet>(System.Linq.Enumerable.Distinct(assets));
             _LoadPrerequisitesHandler = handler;
 
             // register invoke name
@@ -128,15 +128,13 @@ public static class AssetCacher
             // Starts new fetchers only for free slots, taking sets in list order from _curIdx.
             if (_fetchId.Count < _loadCount)
             {
-                for (int i = 0; i < _loadCount - _fetchId.Count; ++i)
+                for (int i = _fetchId.Count; i < _loadCount; ++i)
                 {
                     if (_curIdx >= _loadContents.Count)
                     {
                         preDone = true;
                         break;
                     }
-                    // Dictionary.Add throws if an equal set is already being fetched, so duplicate
-                    // entries in the list cannot both be loaded at the same time.
                     _fetchId.Add(_loadContents[_curIdx], new abFetcher(_loadContents[_curIdx].url));
                     ++_curIdx;
                 }
@@ -247,6 +245,7 @@ public static class AssetCacher
     private static bool _init = false;
     private static bool _loadNguiLoader = false;
     private static aLoadPrerequisitesHandler loadPrerequisitesHandler = null;
+    private static int _loadId = 0; // only the latest load reports to the handler
     public static void LoadPrerequisites(aLoadPrerequisitesHandler handler, int loadCount)
     {
         LoadPrerequisites(handler, loadCount, false);
@@ -291,7 +290,8 @@ public static class AssetCacher
 
         // The prefetcher copies the list, so clearing it afterwards leaves the running load alone;
         // sets that AddFetcherToCache adds later go to PreLoadAssets instead.
-        new aPreFetcher(PreLoadAssets, LoadingPrerequisitesProgressHandler, loadCount);
+        int loadId = ++_loadId;
+        new aPreFetcher(PreLoadAssets, (msg, data, url) => { if (loadId == _loadId) LoadingPrerequisitesProgressHandler(msg, data, url); }, loadCount);
         PreLoadAssets.Clear();
     }
 

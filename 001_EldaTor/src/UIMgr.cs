@@ -171,17 +171,20 @@ public class UIMgr
                 {
                     Debug.LogError("go is null!");
                     DLList[0].fetcher.unload();
+                    if (DLList[0].WndClass != null)
+                        DLList[0].WndClass.DoCreate_End(null, DLList[0].hide);
                     DLList.RemoveAt(0);
-                    return;
                 }
+                else
+                {
+                    NguiRequest = null;
+                    PanelPool.Add(new Panel(go, DLList[0].WndClass));
 
-                NguiRequest = null;
-                PanelPool.Add(new Panel(go, DLList[0].WndClass));
-
-                DLList[0].fetcher.unload();
-                if (DLList[0].WndClass != null)
-                    DLList[0].WndClass.DoCreate_End(go, DLList[0].hide);
-                DLList.RemoveAt(0);
+                    DLList[0].fetcher.unload();
+                    if (DLList[0].WndClass != null)
+                        DLList[0].WndClass.DoCreate_End(go, DLList[0].hide);
+                    DLList.RemoveAt(0);
+                }
             }
 
             // Unregisters the poll and frees memory once the last queued panel is handled.

@@ -66,6 +66,15 @@ public class UiTests
 		AssetCacher.HandlerMsg answer = AssetCacher.HandlerMsg.error;
 		AssetCacher.LoadPrerequisites((msg, data, url) => answer = msg, 1);
 		Assert.Equal(AssetCacher.HandlerMsg.done, answer);
+
+		UjAb.abFetcher loader = new UjAb.abFetcher(gDefines.NguiFilePart + "nguiLoader" + gDefines.NguiPath);
+		Host.Run(() => loader.IsReady);
+		AssetCacher.AddFetcherToCache(ref loader, "nguiLoader");
+		AssetCacher.AddFetcherToCache(ref loader, "nguiLoader");
+		loader.unload();
+		answer = AssetCacher.HandlerMsg.error;
+		AssetCacher.LoadPrerequisites((msg, data, url) => answer = msg, 3, true);
+		Assert.True(PlayerLoop.RunUntil(() => answer == AssetCacher.HandlerMsg.done, 0.02f, 500));
 	}
 
 	[Fact]
@@ -121,6 +130,14 @@ public class UiTests
 		Assert.NotNull(GameObject.Find(boxPath + "Label_Text"));
 		Assert.NotNull(GameObject.Find(boxPath + "Btn1"));
 		box.Hide();
+
+		string prefabs = System.IO.Path.Combine(Host.PatchDir, "Android/_ngui/gui_prefabs/");
+		System.IO.File.Copy(prefabs + "Panel_Advertise.abd", prefabs + "Panel_NoPrefab.abd", true);
+		TestWnd noPrefab = new TestWnd("Panel_NoPrefab");
+		noPrefab.Create(false);
+		Host.Run(() => UIMgr.Instance.DLFinish);
+		Assert.Equal((int)createstat.NONE, noPrefab.createstate);
+		Assert.False(Main.Instance.IkContain("UIDownloading"));
 	}
 
 	[Fact]
