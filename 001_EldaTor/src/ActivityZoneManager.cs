@@ -356,11 +356,12 @@ public class ActivityZoneManager
 					EventInfoRow tableEventInfoRow = Main.Instance.activityDataMgr.GetActivityInfoDataByMainID(activeZone.mainZoneID);
 					if (tableEventInfoRow == null)
 					{
-						return;
+						_noticeZoneList.Remove(noticeZoneData.ID);
+						continue;
 					}
-					// param is a comma list of sub-zone IDs. int.Parse throws on any non-integer
-					// entry, including the empty one a trailing comma leaves.
-					string[] parameter = tableEventInfoRow.param.Split(',');
+					// param is a comma list of sub-zone IDs; empty entries, as a trailing comma
+					// leaves, are skipped.
+					string[] parameter = tableEventInfoRow.param.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 					int[] paramIntArrary = Array.ConvertAll<string, int>(parameter, int.Parse);
 
 					for (int j = 0; j < paramIntArrary.Length; j++)

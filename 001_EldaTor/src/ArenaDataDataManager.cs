@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The constructor copies exactly six deck entries. The passed array needs at least six, and any
-/// slots beyond six stay null. Entries are the same references, not copies.
+/// The constructor copies every deck entry. Entries are the same references, not copies.
 /// </summary>
 public class OpponentData
 {
@@ -25,7 +24,7 @@ public class OpponentData
 		this.rank = _rank;
 		this.amountPerHour = _amountPerHour;
 		this.defenseDeck = new DefenseDeckData[defenseDeck.Length];
-		for (var i = 0; i < 6; i++)
+		for (var i = 0; i < defenseDeck.Length; i++)
 		{
 			this.defenseDeck[i] = defenseDeck[i];
 		}

@@ -376,10 +376,10 @@ public class EffectManager {
 		GameObject cloneObj = null;
 		
 		poolObj = WndBase.FindObjectDynamic(name, path);
-		if( poolObj == null )
+		if( poolObj == null || parent == null )
 			return null;
 		cloneObj = GameObject.Instantiate(poolObj) as GameObject;
-		if (cloneObj == null || parent == null) 
+		if (cloneObj == null) 
 			return null;
 		
 		GameObject.Destroy(cloneObj, fDestroy);
@@ -403,10 +403,10 @@ public class EffectManager {
 			return null;
 		poolObj = child.gameObject;	
 	
-		if( poolObj == null )
+		if( poolObj == null || parent == null )
 			return null;
 		cloneObj = GameObject.Instantiate(poolObj) as GameObject;
-		if (cloneObj == null || parent == null) 
+		if (cloneObj == null) 
 			return null;
 		
 	GameObject.Destroy(cloneObj, fDestroy);
@@ -429,11 +429,11 @@ public class EffectManager {
 		GameObject cloneObj = null;
 		
 		poolObj = WndBase.FindObjectDynamic( name, path );
-		if( poolObj == null )
+		if( poolObj == null || parent == null )
 			return;
 		cloneObj = GameObject.Instantiate(poolObj) as GameObject;
 		cloneObj.SetActive(false);
-		if (cloneObj == null || parent == null) 
+		if (cloneObj == null) 
 			return;
 		
 		cloneObj.transform.parent = parent.transform;

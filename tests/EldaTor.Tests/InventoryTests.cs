@@ -89,6 +89,10 @@ public class InventoryTests
 		Assert.Same(rank, arena.GetArenaRankList().Single());
 		Assert.Same(shop, arena.GetStoreList().Single());
 		Assert.Same(info, arena.GetInfoList().Single());
+		OpponentData.DefenseDeckData[] seven = new OpponentData.DefenseDeckData[7];
+		seven[6] = new OpponentData.DefenseDeckData(7, 1, 1);
+		Assert.Same(seven[6], new OpponentData("u", "p3", "c", 3, 3, 30, seven).defenseDeck[6]);
+		Assert.Equal(5, new OpponentData("u", "p3", "c", 3, 3, 30, new OpponentData.DefenseDeckData[5]).defenseDeck.Length);
 
 		int now = GameTime.instance.getAdjustTime();
 		arena.OpponentResetTime = now + 600;
@@ -122,9 +126,11 @@ public class InventoryTests
 	{
 		Host.StartGame();
 		ActivityZoneManager zones = PlayerData.instance.activityZoneMgr;
+		EventInfoRow info = DesignTableMgr.Instance.GetEventInfoDataByMainID(1);
 		Clear(zones);
 		try
 		{
+			info.param = "11,12,";
 			int now = GameTime.instance.getAdjustTime();
 			zones.AddActiveZone(new ActiveZone { ID = 0, mainZoneID = 99, endLongTime = now + 1000 });
 			zones.AddNoticeZone(new NoticeZone { ID = 0, mainZoneID = 1, endLongTime = now - 10 });
@@ -152,6 +158,7 @@ public class InventoryTests
 		}
 		finally
 		{
+			info.param = "11,12";
 			Clear(zones);
 		}
 	}
