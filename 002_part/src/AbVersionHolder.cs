@@ -227,6 +227,7 @@ public class AbVersionHolder
 			{
 				Debug.LogError("VerHolder version download error! url="+verCheckURL+", error=" + wwwVH.error);
 				_ErrorMsg = wwwVH.error;
+				wwwVH.Dispose();
 				if (fcComplete != null) { fcComplete(); }
 				yield break;
 			}
@@ -252,6 +253,7 @@ public class AbVersionHolder
 						Debug.Log("client : " + clientApkVersion + ", server : " + serverAPKVersion);
 						_NewAPK = serverAPKVersion;
 						_ErrorMsg = "Apk version Error : client : " + clientApkVersion + ", server : " + serverAPKVersion;
+						wwwVH.Dispose();
 						if (fcComplete != null) { fcComplete(); }
 						yield break;
 					}
@@ -274,7 +276,7 @@ public class AbVersionHolder
 		Debug.Log("download VersionHolder : " + AssetbundlePath.PatchHost + Local_Asset + " , version : " + _Version);
 		FetcherVerHolder = new abFetcher(AssetbundlePath.PatchHost + Local_Asset, _Version, false);
 		_bHolderReady = false;
-		// Polls once per frame until the holder fetcher is ready and usable.
+		// Polls once per frame until the holder fetcher is ready and usable, or has failed.
 		while (true)
 		{
 			if (FetcherVerHolder.IsReady && FetcherVerHolder.usable)
@@ -310,6 +312,7 @@ public class AbVersionHolder
 			else if (string.IsNullOrEmpty(FetcherVerHolder.error) == false)
 			{
 				_ErrorMsg = FetcherVerHolder.error;
+				break;
 			}
 			yield return 1;
 		} // while(true)
@@ -387,7 +390,7 @@ public class AbVersionHolder
 
 				// The downloaded version is stored under the bundle path, so later runs skip
 				// bundles whose stored version matches.
-				if (PlayerPrefs.GetInt(info[_nFetcherCurrent].strPath, -1) != info[_nFetcherCurrent].nVersion)
+				else if (PlayerPrefs.GetInt(info[_nFetcherCurrent].strPath, -1) != info[_nFetcherCurrent].nVersion)
 				{
 					PlayerPrefs.SetInt(info[_nFetcherCurrent].strPath, info[_nFetcherCurrent].nVersion);
 				}

@@ -61,6 +61,7 @@ public class HttpUrlAPI
             } else {
                 _onError ("empty data", null);
             }
+            data.Dispose ();
         } else {
             _onError ("invalid url", null);
         }

@@ -51,9 +51,9 @@ public class UJLogin_AccBinder : UJLoginBase
         // URLBuilder is static, so Init resets it here before this request's URL is built.
         URLBuilder.Init (UJPluginDefine.Define ("ACC_BINDER_API_PATH"));
         URLBuilder.AddParam ("k", "8");
-        URLBuilder.AddParam ("p", p.ToJson ());
+        URLBuilder.AddParamEscape ("p", p.ToJson ());
 
-        RequestHttpUrlAPI (URLBuilder.escapeURL, OnSuccess_LoginFB);
+        RequestHttpUrlAPI (URLBuilder.URL, OnSuccess_LoginFB);
     }
 
     private void OnSuccess_LoginFB (string msg, JSONObject jsonData)
@@ -121,9 +121,9 @@ public class UJLogin_AccBinder : UJLoginBase
 
         URLBuilder.Init (UJPluginDefine.Define ("ACC_BINDER_API_PATH"));
         URLBuilder.AddParam ("k", "8");
-        URLBuilder.AddParam ("p", p.ToJson ());
+        URLBuilder.AddParamEscape ("p", p.ToJson ());
 
-        RequestHttpUrlAPI (URLBuilder.escapeURL, OnSuccess_LoginGuest);
+        RequestHttpUrlAPI (URLBuilder.URL, OnSuccess_LoginGuest);
         
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public struct UniWebViewMessage {
-	public UniWebViewMessage(string rawMessage) {
+	public UniWebViewMessage(string rawMessage) : this() {
 		this.rawMessage = rawMessage;
 		var splitByScheme = rawMessage.Split(new string[] { "://" }, System.StringSplitOptions.None);
 		if(splitByScheme.Length >= 2) {
@@ -25,7 +25,7 @@ public struct UniWebViewMessage {
 			if(splitByArgs.Length > 1) {
 				var argsPair = splitByArgs[1].Split(new char[] { '&' });
 				foreach(var pair in argsPair) {
-					var keyAndValue = pair.Split(new char[] { '=' });
+					var keyAndValue = pair.Split(new char[] { '=' }, 2);
 					if(keyAndValue.Length > 1) {
 						args[keyAndValue[0]] = WWW.UnEscapeURL(keyAndValue[1]);
 					}

@@ -225,7 +225,7 @@ public sealed class UjAb
             }
             else
             {
-                _fileName = Path.GetFileName(url.Replace("/", "\\"));
+                _fileName = Path.GetFileName(url.Replace("\\", "/"));
             }
 
             if (UjApplicationSetting.isEditor)
@@ -339,9 +339,9 @@ public sealed class UjAb
         {
             get
             {
-                // Null until the download reaches fpeDone. This does not poll, so call IsReady or
-                // doProgress first.
-                return (this.progressType == UjAb.abFetcherProgressEnum.fpeDone) ? this._www_abd.bytes : null;
+                // Null until the download reaches fpeDone, and after an unload. This does not poll,
+                // so call IsReady or doProgress first.
+                return (this.progressType == UjAb.abFetcherProgressEnum.fpeDone && this._www_abd != null) ? this._www_abd.bytes : null;
             }
         }
         #endregion
@@ -440,8 +440,9 @@ public sealed class UjAb
             {
                 if (replace)
                 {
-                    // Swaps in a fresh download. Fetchers created earlier still hold the previous
-                    // abWWW.
+                    // Swaps in a fresh download. The previous abWWW is unloaded, though fetchers
+                    // created earlier still hold it.
+                    _data[url].abUnload(false);
                     _data[url] = new abWWW(url);
                 }
                 return _data[url];

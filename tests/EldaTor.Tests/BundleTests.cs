@@ -17,13 +17,17 @@ public class BundleTests
 		Assert.Equal(UjAb.abFetcherProgressEnum.fpeDone, fetcher.progressType);
 		Assert.Equal("a2d_ms0002", fetcher.assetBundle.LoadAll()[0].name);
 		Assert.Contains("/Android/audio/a2d_ms0002.abd?v=4", Host.Server.requests);
+		UjAb.abFetcher shared = new UjAb.abFetcher(AssetbundlePath.PatchHost + "audio/a2d_ms0002");
 		fetcher.unload();
 		Assert.Null(fetcher.assetBundle);
+		Assert.Null(shared.GetBundleByte());
 
 		UjAb.abFetcher local = new UjAb.abFetcher("file://" + Host.PatchDir + "/Android/audio/a2d_ms0002", 4);
 		Host.Run(() => local.IsReady);
 		Assert.True(local.usable);
 		Assert.NotNull(local.assetBundle);
+		new UjAb.abFetcher("file://" + Host.PatchDir + "/Android/audio/a2d_ms0002", 4, true);
+		Assert.Null(local.assetBundle);
 		local.unload();
 
 		UjAb.abFetcher missing = new UjAb.abFetcher(AssetbundlePath.PatchHost + "audio/none");
@@ -72,6 +76,8 @@ public class BundleTests
 	{
 		string file = Path.GetTempFileName();
 		File.WriteAllText(file, "2.0.0,3,1");
+		Host.Server.ClearRequests();
+		string holderFile = Path.Combine(Host.PatchDir, "Android/ver/abVersionHolder.abd");
 		AbVersionHolder holder = AbVersionHolder.Instance;
 		try
 		{
@@ -83,9 +89,21 @@ public class BundleTests
 			Assert.Equal("2.0.0", holder.NewAPK);
 			Assert.StartsWith("Apk version Error", holder.ErrorMsg);
 			Assert.False(holder.HolderReady);
+
+			File.WriteAllText(file, "1.0.0,3,1");
+			File.Move(holderFile, holderFile + ".hidden");
+			holder.Reset();
+			done = false;
+			new GameObject("runner").AddComponent<UJPlugin>().StartCoroutine(holder.init(() => done = true));
+			Host.Run(() => done);
+			Assert.NotEmpty(holder.ErrorMsg);
+			Assert.False(holder.HolderReady);
+			new UjAb.abFetcher(AssetbundlePath.PatchHost + AbVersionHolder.Local_Asset).unload();
 		}
 		finally
 		{
+			if (File.Exists(holderFile + ".hidden"))
+				File.Move(holderFile + ".hidden", holderFile);
 			UjApplicationSetting.redirectVerCheckPath = string.Empty;
 			File.Delete(file);
 		}
@@ -104,6 +122,7 @@ public class BundleTests
 		List<int> percents = new List<int>();
 		bool closed = false;
 		bool done = false;
+		int failedStored = 0;
 
 		holder.Reset();
 		runner.StartCoroutine(holder.init());
@@ -111,12 +130,16 @@ public class BundleTests
 		{
 			percents.Add(percent);
 			if (percent == 100 && File.Exists(audioHidden))
+			{
+				failedStored = PlayerPrefs.GetInt("audio/a2d_ms0002", -1);
 				File.Move(audioHidden, audio);
+			}
 		}, () => closed = true, () => done = true));
 		Host.Run(() => done);
 
 		Assert.Null(holder.ErrorMsg);
 		Assert.True(closed);
+		Assert.Equal(-1, failedStored);
 		Assert.True(holder.DownloadComplete);
 		Assert.Equal(2, holder.GetAbVersion(AssetbundlePath.PatchHost + "audio/a2d_ms0002"));
 		Assert.Equal(ABDownloadTypes.ABType_Preload_NoReleaseAB, holder.GetAbDownloadType(AssetbundlePath.PatchHost + "gui/fonts/zh_font"));

@@ -19,11 +19,12 @@ public class MessageTests
 	[Fact]
 	public void WebViewMessageSplitsSchemePathAndArgs()
 	{
-		UniWebViewMessage m = new UniWebViewMessage("uniwebview://close?id=3&name=a%20b&flag&id=4");
+		UniWebViewMessage m = new UniWebViewMessage("uniwebview://close?id=3&name=a%20b&flag&id=4&data=YQ==");
 		Assert.Equal("uniwebview", m.scheme);
 		Assert.Equal("close", m.path);
 		Assert.Equal("4", m.args["id"]);
 		Assert.Equal("a b", m.args["name"]);
+		Assert.Equal("YQ==", m.args["data"]);
 		Assert.False(m.args.ContainsKey("flag"));
 		UniWebViewMessage bad = new UniWebViewMessage("close");
 		Assert.Null(bad.scheme);
