@@ -76,6 +76,7 @@ public class LoginTests
 		{
 			Host.Server.loginAck = "ok";
 			Host.Server.loginReplyID = 9;
+			PlayerPrefs.DeleteKey("qpKey");
 		}
 
 		_result = null;
