@@ -23,87 +23,86 @@ public class BuyCardPackageReply : NetReplyBase
 	public override void OnNetReply(JsonData obj)
 	{
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
+		int status = (int)obj["status"];
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			int num2 = num;
+			string msg = string.Empty;
 			// Status 337008 maps to the gold message, 337003 to its own string, and anything else
 			// shows the raw code.
-			if (num2 == 337003)
+			if (status == 337003)
 			{
-				empty = DefConst.DefString.defaultStr0557;
+				msg = DefConst.DefString.defaultStr0557;
 			}
-			else if (num2 != 337008)
+			else if (status != 337008)
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
 			else
 			{
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(null, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(null, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
 		}
 		else
 		{
-			JsonData jsonData = obj["cardList"];
+			JsonData cardList = obj["cardList"];
 			this.cardPCList.Clear();
 			// The expiry is reset before parsing, so a reply without a bonus card never carries
 			// the previous purchase's expiry.
 			this.bonusCardExpiredTime = 0;
 			// The cardList object is keyed by the index as a string ("0", "1", ...), not by array
 			// position. A missing index makes the lookup fail.
-			for (int i = 0; i < jsonData.Count; i++)
+			for (int i = 0; i < cardList.Count; i++)
 			{
-				JsonData jsonData2 = jsonData[i.ToString()];
+				JsonData cardJson = cardList[i.ToString()];
 				PC pc = new PC();
-				pc.UID = (uint)((int)jsonData2["uid"]);
-				pc.CardID = (uint)((int)jsonData2["cardId"]);
-				pc.originalRare = (int)jsonData2["originalRarity"];
-				pc.nowRare = (int)jsonData2["nowRarity"];
-				pc.level = (int)jsonData2["level"];
-				pc.exp = (int)jsonData2["exp"];
-				pc.hp = (int)jsonData2["hp"];
-				pc.attack = (int)jsonData2["attack"];
-				pc.isLock = ((int)jsonData2["isLock"] != 0);
-				pc.isInUse = ((int)jsonData2["isInUse"] != 0);
-				pc.extraHp = (int)jsonData2["extraHp"];
-				pc.extraAttack = (int)jsonData2["extraAt"];
-				pc.skill02 = (int)jsonData2["skill2Id"];
-				pc.skillLevel02 = (int)jsonData2["skill2Level"];
-				pc.weapon = (int)jsonData2["weaponId"];
-				pc.armor = (int)jsonData2["armorId"];
-				pc.accessory = (int)jsonData2["accessoryId"];
+				pc.UID = (uint)((int)cardJson["uid"]);
+				pc.CardID = (uint)((int)cardJson["cardId"]);
+				pc.originalRare = (int)cardJson["originalRarity"];
+				pc.nowRare = (int)cardJson["nowRarity"];
+				pc.level = (int)cardJson["level"];
+				pc.exp = (int)cardJson["exp"];
+				pc.hp = (int)cardJson["hp"];
+				pc.attack = (int)cardJson["attack"];
+				pc.isLock = ((int)cardJson["isLock"] != 0);
+				pc.isInUse = ((int)cardJson["isInUse"] != 0);
+				pc.extraHp = (int)cardJson["extraHp"];
+				pc.extraAttack = (int)cardJson["extraAt"];
+				pc.skill02 = (int)cardJson["skill2Id"];
+				pc.skillLevel02 = (int)cardJson["skill2Level"];
+				pc.weapon = (int)cardJson["weaponId"];
+				pc.armor = (int)cardJson["armorId"];
+				pc.accessory = (int)cardJson["accessoryId"];
 				this.cardPCList.Add(pc);
 			}
-			JsonData jsonData3 = obj["bonusCard"];
+			JsonData bonusCard = obj["bonusCard"];
 			// The bonus card is optional. When "cardStruct" is absent, bonusCardPC becomes null
 			// and subscribers must handle that.
-			if (jsonData3.ContainsKey("cardStruct"))
+			if (bonusCard.ContainsKey("cardStruct"))
 			{
-				JsonData jsonData4 = jsonData3["cardStruct"];
+				JsonData bonusCardJson = bonusCard["cardStruct"];
 				this.bonusCardPC = new PC();
-				this.bonusCardPC.UID = (uint)((int)jsonData4["uid"]);
-				this.bonusCardPC.CardID = (uint)((int)jsonData4["cardId"]);
-				this.bonusCardPC.originalRare = (int)jsonData4["originalRarity"];
-				this.bonusCardPC.nowRare = (int)jsonData4["nowRarity"];
-				this.bonusCardPC.level = (int)jsonData4["level"];
-				this.bonusCardPC.exp = (int)jsonData4["exp"];
-				this.bonusCardPC.hp = (int)jsonData4["hp"];
-				this.bonusCardPC.attack = (int)jsonData4["attack"];
-				this.bonusCardPC.isLock = ((int)jsonData4["isLock"] != 0);
-				this.bonusCardPC.isInUse = ((int)jsonData4["isInUse"] != 0);
-				this.bonusCardPC.extraHp = (int)jsonData4["extraHp"];
-				this.bonusCardPC.extraAttack = (int)jsonData4["extraAt"];
-				this.bonusCardPC.skill02 = (int)jsonData4["skill2Id"];
-				this.bonusCardPC.skillLevel02 = (int)jsonData4["skill2Level"];
-				this.bonusCardPC.weapon = (int)jsonData4["weaponId"];
-				this.bonusCardPC.armor = (int)jsonData4["armorId"];
-				this.bonusCardPC.accessory = (int)jsonData4["accessoryId"];
-				this.bonusCardExpiredTime = (int)jsonData3["expiredTime"];
+				this.bonusCardPC.UID = (uint)((int)bonusCardJson["uid"]);
+				this.bonusCardPC.CardID = (uint)((int)bonusCardJson["cardId"]);
+				this.bonusCardPC.originalRare = (int)bonusCardJson["originalRarity"];
+				this.bonusCardPC.nowRare = (int)bonusCardJson["nowRarity"];
+				this.bonusCardPC.level = (int)bonusCardJson["level"];
+				this.bonusCardPC.exp = (int)bonusCardJson["exp"];
+				this.bonusCardPC.hp = (int)bonusCardJson["hp"];
+				this.bonusCardPC.attack = (int)bonusCardJson["attack"];
+				this.bonusCardPC.isLock = ((int)bonusCardJson["isLock"] != 0);
+				this.bonusCardPC.isInUse = ((int)bonusCardJson["isInUse"] != 0);
+				this.bonusCardPC.extraHp = (int)bonusCardJson["extraHp"];
+				this.bonusCardPC.extraAttack = (int)bonusCardJson["extraAt"];
+				this.bonusCardPC.skill02 = (int)bonusCardJson["skill2Id"];
+				this.bonusCardPC.skillLevel02 = (int)bonusCardJson["skill2Level"];
+				this.bonusCardPC.weapon = (int)bonusCardJson["weaponId"];
+				this.bonusCardPC.armor = (int)bonusCardJson["armorId"];
+				this.bonusCardPC.accessory = (int)bonusCardJson["accessoryId"];
+				this.bonusCardExpiredTime = (int)bonusCard["expiredTime"];
 			}
 			else
 			{
@@ -119,11 +118,10 @@ public class BuyCardPackageReply : NetReplyBase
 	/// </summary>
 	private void afterClick(int id = 0)
 	{
-		int id2 = 154;
 		ArrayList arrayList = new ArrayList();
 		arrayList.Add(this.cardPCList);
 		arrayList.Add(this.bonusCardPC);
 		arrayList.Add(this.bonusCardExpiredTime);
-		this.SubjectNotify((eSubjectKind)id2, arrayList);
+		this.SubjectNotify(eSubjectKind.ON_BUY_CARD_PACKAGE_REPLY, arrayList);
 	}
 }

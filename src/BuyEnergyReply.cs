@@ -16,21 +16,21 @@ public class BuyEnergyReply : NetReplyBase
 	public override void OnNetReply(JsonData obj)
 	{
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
+		int status = (int)obj["status"];
+		if (status != 0)
 		{
-			string empty = string.Empty;
+			string msg = string.Empty;
 			// Only 336002 gets the not-enough-gold text. Every other non-zero status shows the
 			// numeric code.
-			if (num == 336002)
+			if (status == 336002)
 			{
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 			}
 			else
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(null, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(null, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
@@ -43,9 +43,8 @@ public class BuyEnergyReply : NetReplyBase
 
 	private void afterClick(int id = 0)
 	{
-		int id2 = 123;
 		ArrayList arrayList = new ArrayList();
 		arrayList.Add(null);
-		this.SubjectNotify((eSubjectKind)id2, arrayList);
+		this.SubjectNotify(eSubjectKind.ON_BUY_ENERGY_REPLY, arrayList);
 	}
 }

@@ -20,25 +20,25 @@ public class BuyEquipmentLimitReply : NetReplyBase
 	public override void OnNetReply(JsonData obj)
 	{
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
+		int status = (int)obj["status"];
+		if (status != 0)
 		{
-			string empty = string.Empty;
+			string msg = string.Empty;
 			// The status codes are the same as for the friend limit purchase. Only the notify kind
 			// differs.
-			switch (num)
+			switch (status)
 			{
 			case 339002:
-				empty = DefConst.DefString.defaultStr0552;
+				msg = DefConst.DefString.defaultStr0552;
 				break;
 			case 339003:
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 				break;
 			default:
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 				break;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(null, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(null, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
@@ -54,13 +54,12 @@ public class BuyEquipmentLimitReply : NetReplyBase
 
 	private void afterClick(int id = 0)
 	{
-		int id2 = 127;
 		ArrayList arrayList = new ArrayList();
 		// Subscribers read by position: limit, countByBean, countByGem. Changing this order breaks
 		// them.
 		arrayList.Add(this.limit);
 		arrayList.Add(this.countByBean);
 		arrayList.Add(this.countByGem);
-		this.SubjectNotify((eSubjectKind)id2, arrayList);
+		this.SubjectNotify(eSubjectKind.ON_BUY_EQUIPMENT_LIMIT_REPLY, arrayList);
 	}
 }

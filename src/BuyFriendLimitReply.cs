@@ -20,23 +20,23 @@ public class BuyFriendLimitReply : NetReplyBase
 	public override void OnNetReply(JsonData obj)
 	{
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
+		int status = (int)obj["status"];
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			switch (num)
+			string msg = string.Empty;
+			switch (status)
 			{
 			case 339002:
-				empty = DefConst.DefString.defaultStr0552;
+				msg = DefConst.DefString.defaultStr0552;
 				break;
 			case 339003:
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 				break;
 			default:
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 				break;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(null, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(null, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
@@ -53,12 +53,11 @@ public class BuyFriendLimitReply : NetReplyBase
 	private void afterClick(int id = 0)
 	{
 		// Kind 126 distinguishes this reply from the equipment-limit notification, which is 127.
-		int id2 = 126;
 		ArrayList arrayList = new ArrayList();
 		// The payload order is limit, countByBean, countByGem. Subscribers index it by position.
 		arrayList.Add(this.limit);
 		arrayList.Add(this.countByBean);
 		arrayList.Add(this.countByGem);
-		this.SubjectNotify((eSubjectKind)id2, arrayList);
+		this.SubjectNotify(eSubjectKind.ON_BUY_FRIEND_LIMIT_REPLY, arrayList);
 	}
 }

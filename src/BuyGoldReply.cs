@@ -16,19 +16,19 @@ public class BuyGoldReply : NetReplyBase
 	public override void OnNetReply(JsonData obj)
 	{
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		int num = (int)obj["status"];
-		if (num != 0)
+		int status = (int)obj["status"];
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			if (num == 379001)
+			string msg = string.Empty;
+			if (status == 379001)
 			{
-				empty = DefConst.DefString.NoEnoughGem;
+				msg = DefConst.DefString.NoEnoughGem;
 			}
 			else
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(null, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(null, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
@@ -41,10 +41,9 @@ public class BuyGoldReply : NetReplyBase
 
 	private void afterClick(int id = 0)
 	{
-		int id2 = 164;
 		ArrayList arrayList = new ArrayList();
 		// A single null entry is sent, so subscribers must re-read the gold balance themselves.
 		arrayList.Add(null);
-		this.SubjectNotify((eSubjectKind)id2, arrayList);
+		this.SubjectNotify(eSubjectKind.ON_BUY_GOLD_REPLY, arrayList);
 	}
 }

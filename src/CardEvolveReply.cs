@@ -15,31 +15,30 @@ public class CardEvolveReply : NetReplyBase
 
 	public override void OnNetReply(JsonData obj)
 	{
-		int num = (int)obj["status"];
+		int status = (int)obj["status"];
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		if (num != 0)
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			if (num == 311007)
+			string msg = string.Empty;
+			if (status == 311007)
 			{
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 			}
 			else
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
 		}
 		else
 		{
-			int id = 112;
 			ArrayList arrayList = new ArrayList();
 			// No card data comes with the reply. Subscribers get a single null entry.
 			arrayList.Add(null);
-			this.SubjectNotify((eSubjectKind)id, arrayList);
+			this.SubjectNotify(eSubjectKind.ON_CARD_EVOLVE_REPLY, arrayList);
 		}
 	}
 }

@@ -15,20 +15,20 @@ public class CardPotentialUpgrade : NetReplyBase
 
 	public override void OnNetReply(JsonData obj)
 	{
-		int num = (int)obj["status"];
+		int status = (int)obj["status"];
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		if (num != 0)
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			if (num == 380004)
+			string msg = string.Empty;
+			if (status == 380004)
 			{
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 			}
 			else
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
@@ -36,11 +36,10 @@ public class CardPotentialUpgrade : NetReplyBase
 		else
 		{
 			bool isBigSuccess = (bool)obj["isBigSuccess"];
-			int id = 165;
 			ArrayList arrayList = new ArrayList();
 			// Subscribers receive only whether the upgrade was a big success.
 			arrayList.Add(isBigSuccess);
-			this.SubjectNotify((eSubjectKind)id, arrayList);
+			this.SubjectNotify(eSubjectKind.ON_CARD_POTENTIAL_UPGRADE_REPLY, arrayList);
 		}
 	}
 }

@@ -14,31 +14,30 @@ public class CardSkillLearnReply : NetReplyBase
 
 	public override void OnNetReply(JsonData obj)
 	{
-		int num = (int)obj["status"];
+		int status = (int)obj["status"];
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		if (num != 0)
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			if (num == 340006)
+			string msg = string.Empty;
+			if (status == 340006)
 			{
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 			}
 			else
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
 		}
 		else
 		{
-			int id = 128;
 			ArrayList arrayList = new ArrayList();
 			// A single null entry is sent, so subscribers refresh on their own.
 			arrayList.Add(null);
-			this.SubjectNotify((eSubjectKind)id, arrayList);
+			this.SubjectNotify(eSubjectKind.ON_CARD_SKILL_LEARN_REPLY, arrayList);
 		}
 	}
 }

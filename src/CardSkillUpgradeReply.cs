@@ -17,20 +17,20 @@ public class CardSkillUpgradeReply : NetReplyBase
 
 	public override void OnNetReply(JsonData obj)
 	{
-		int num = (int)obj["status"];
+		int status = (int)obj["status"];
 		MainBaseBehaviour.procMgr.HideLoadingCircle(false);
-		if (num != 0)
+		if (status != 0)
 		{
-			string empty = string.Empty;
-			if (num == 348006)
+			string msg = string.Empty;
+			if (status == 348006)
 			{
-				empty = DefConst.DefString.GoldNotEnough;
+				msg = DefConst.DefString.GoldNotEnough;
 			}
 			else
 			{
-				empty = DefConst.DefString.ErrorCode + num;
+				msg = DefConst.DefString.ErrorCode + status;
 			}
-			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, empty, new string[]
+			MainBaseBehaviour.procMgr.ShowMsgBox(DefConst.DefString.Error, msg, new string[]
 			{
 				DefConst.DefString.Confirm
 			}, null, null, 0);
@@ -54,10 +54,9 @@ public class CardSkillUpgradeReply : NetReplyBase
 			}
 			else if (this.success == 1)
 			{
-				int id = 134;
 				ArrayList arrayList = new ArrayList();
 				arrayList.Add(this.success);
-				this.SubjectNotify((eSubjectKind)id, arrayList);
+				this.SubjectNotify(eSubjectKind.ON_CARD_SKILL_UPGRADE_REPLY, arrayList);
 			}
 			else
 			{
@@ -73,9 +72,8 @@ public class CardSkillUpgradeReply : NetReplyBase
 	/// </summary>
 	private void afterClick(DefConst.MsgBoxBtnID id)
 	{
-		int id2 = 134;
 		ArrayList arrayList = new ArrayList();
 		arrayList.Add(this.success);
-		this.SubjectNotify((eSubjectKind)id2, arrayList);
+		this.SubjectNotify(eSubjectKind.ON_CARD_SKILL_UPGRADE_REPLY, arrayList);
 	}
 }

@@ -28,13 +28,13 @@ public class UpdateDataReply : NetReplyBase
 	public override void OnNetReply(JsonData obj)
 	{
 
-        int status = (int)obj["0"];
+        int kind = (int)obj["0"];
         int param = (int)obj["1"];
 
         // Unknown kinds are ignored. Every entry must be a ParseDelegate<int>, or the cast below
         // throws an InvalidCastException.
-        if( _updateDataDict.ContainsKey(status) ) {
-            var oneAction = _updateDataDict[status];
+        if( _updateDataDict.ContainsKey(kind) ) {
+            var oneAction = _updateDataDict[kind];
             ParseDelegate<int> oAction = (ParseDelegate<int>) oneAction;
             oAction(param);
         }
