@@ -18,7 +18,7 @@ public class AbVersionHolder
 
 	public const string ResourceKey = "abVersionHolder";
 	public const float DOWNLOAD_DELAY_TIME = 0.000000001f;
-	public delegate void refShowLoadingBar(string title, int person);
+	public delegate void refShowLoadingBar(string title, int percent);
 	public delegate void refCloseLoadingBar();
 	public delegate void refCompleteCallBack();
 
@@ -339,7 +339,7 @@ public class AbVersionHolder
 		int nCount = 0;
 		ABDownloadInfo[] info = new ABDownloadInfo[_nFetcherNum];
 		bool bMoveNext = false;
-		int nPerson = -1;
+		int nPercent = -1;
 		float fTemp = 0.0f;
 		String strPath = string.Empty;
 		String strExcludeDefinition = string.Empty;
@@ -421,10 +421,10 @@ public class AbVersionHolder
 				// The bar is updated only when the integer percent changes.
 				fTemp = ((float)nCount / (float)_nMaxABCount);
 				fTemp *= 100;
-				if (((int)fTemp) != nPerson)
+				if (((int)fTemp) != nPercent)
 				{
-					nPerson = (int)fTemp;
-					if (fcLoadingbar != null) fcLoadingbar("loading " + info[_nFetcherCurrent].strPath + " ver:" + info[_nFetcherCurrent].nVersion, nPerson);
+					nPercent = (int)fTemp;
+					if (fcLoadingbar != null) fcLoadingbar("loading " + info[_nFetcherCurrent].strPath + " ver:" + info[_nFetcherCurrent].nVersion, nPercent);
 					yield return 1;
 				}
 
@@ -499,7 +499,7 @@ public class AbVersionHolder
 
 		// Retry pass: counters restart and progress is measured over the failed bundles only.
 		int index = 0;
-		nPerson = 0;
+		nPercent = 0;
 		_nFetcherCurrent = 0;
 		_nMaxABCount = failDownloadInfoList.Count;
 		nCount = 0;
@@ -564,10 +564,10 @@ public class AbVersionHolder
 			{
 				fTemp = ((float)nCount / (float)_nMaxABCount);
 				fTemp *= 100;
-				if (((int)fTemp) != nPerson)
+				if (((int)fTemp) != nPercent)
 				{
-					nPerson = (int)fTemp;
-					if (fcLoadingbar != null) fcLoadingbar("loading " + info[_nFetcherCurrent].strPath + " ver:" + info[_nFetcherCurrent].nVersion, nPerson);
+					nPercent = (int)fTemp;
+					if (fcLoadingbar != null) fcLoadingbar("loading " + info[_nFetcherCurrent].strPath + " ver:" + info[_nFetcherCurrent].nVersion, nPercent);
 					yield return 1;
 				}
 			}
@@ -737,20 +737,20 @@ public class AbVersionHolder
 	/// </summary>
 	public void ClearResourceCache()
 	{
-		Dictionary<string, object[]>.Enumerator enumFetcher = ResourceCache.GetEnumerator();
-		object[] fetcher = null;
+		Dictionary<string, object[]>.Enumerator enumResource = ResourceCache.GetEnumerator();
+		object[] resources = null;
 
-		while (enumFetcher.MoveNext() == true)
+		while (enumResource.MoveNext() == true)
 		{
-			fetcher = enumFetcher.Current.Value;
+			resources = enumResource.Current.Value;
 
-			if (fetcher != null)
+			if (resources != null)
 			{
-				for (int i = 0; i < fetcher.Length; i++)
+				for (int i = 0; i < resources.Length; i++)
 				{
-					fetcher[i] = 0;
+					resources[i] = 0;
 				}
-				fetcher = null;
+				resources = null;
 			}
 		}
 		ResourceCache.Clear();

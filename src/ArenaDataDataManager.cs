@@ -499,10 +499,10 @@ public class ArenaDataDataManager
 	/// </summary>
 	public int CalculateChallengePrize(int coinSpeed, bool isWin, int vipLevel = 0)
 	{
-		var winObj = isWin ? 2 : 1;
+		var winMultiplier = isWin ? 2 : 1;
 		if (vipLevel == 0)
 		{
-			return System.Convert.ToInt32(coinSpeed * 1 * winObj);
+			return System.Convert.ToInt32(coinSpeed * 1 * winMultiplier);
 		}
 		else
 		{
@@ -510,9 +510,9 @@ public class ArenaDataDataManager
 			float vip6Value = tableVipRule.vip6;
 			float vip6Percentage = vip6Value / 100f;
 			float vip6ValueBonus = 1f + vip6Percentage;
-			DLog.Debug("Use (int)Value=> " + (int)(coinSpeed * vip6ValueBonus * winObj));
-			DLog.Debug("Use System.Convert.ToInt32(Value)=> " + System.Convert.ToInt32(coinSpeed * vip6ValueBonus * winObj));
-			return (int)(coinSpeed * vip6ValueBonus * winObj);
+			DLog.Debug("Use (int)Value=> " + (int)(coinSpeed * vip6ValueBonus * winMultiplier));
+			DLog.Debug("Use System.Convert.ToInt32(Value)=> " + System.Convert.ToInt32(coinSpeed * vip6ValueBonus * winMultiplier));
+			return (int)(coinSpeed * vip6ValueBonus * winMultiplier);
 		}
 	}
 

@@ -235,18 +235,18 @@ public class AtlasFetcherMgr {
         }
         else if (UjApplicationSetting.isEditor)
         {
-            string path3 = string.Format("Assets/{0}.prefab", path);
-            UnityEngine.Object target3 = Resources.LoadAssetAtPath(path3, typeof(GameObject)) as GameObject;
+            string targetPath = string.Format("Assets/{0}.prefab", path);
+            UnityEngine.Object target = Resources.LoadAssetAtPath(targetPath, typeof(GameObject)) as GameObject;
 
-            if (target3 != null)
+            if (target != null)
             {
-                GameObject go = UnityEngine.Object.Instantiate(target3) as GameObject;
+                GameObject go = UnityEngine.Object.Instantiate(target) as GameObject;
                 if (!atlasMap.ContainsKey(spriteName))
                 {
                     UIAtlas atlas = go.GetComponent<UIAtlas>();
                     if (atlas != null)
                     {
-                        atlas.name = target3.name;
+                        atlas.name = target.name;
                         FetchAtlas(atlas.name, atlas);
                     }
                 }
@@ -399,7 +399,6 @@ public class AtlasFetcherMgr {
 	/// </summary>
 	private void IK_WaitDownloadAtlas(object args)
 	{
-        List<string> tmpList = new List<string>();
 		IEnumerator<KeyValuePair<string, AtlasFetcher>> enu = fetchingTex.GetEnumerator();
 		if(_bDownloadNext)
 		{
@@ -448,25 +447,23 @@ public class AtlasFetcherMgr {
 			_bDownloadNext = true;
 			if(_AFdata.Value.fetcher.usable)
 			{
-                tmpList.Add(_AFdata.Key);
-
                 AssetBundle ab = _AFdata.Value.fetcher.assetBundle;
-                UnityEngine.Object[] ooo = ab.LoadAll();
-                foreach(var o in ooo)
+                UnityEngine.Object[] assets = ab.LoadAll();
+                foreach(var o in assets)
                 {
                     // Only the first UIAtlas in the bundle is taken for this key; the rest are
                     // skipped.
                     if(!atlasMap.ContainsKey(_AFdata.Key))
                     {
-                        GameObject gu = o as GameObject;
-                        if(gu != null)
+                        GameObject prefab = o as GameObject;
+                        if(prefab != null)
                         {
-                            UIAtlas gg = gu.GetComponent<UIAtlas>();
-                            if(gg != null)
+                            UIAtlas atlas = prefab.GetComponent<UIAtlas>();
+                            if(atlas != null)
                             {
-                                GameObject go = UnityEngine.Object.Instantiate(gu) as GameObject;
+                                GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
                                 go.name = o.name;
-                                FetchAtlas(gg.name, go.GetComponent<UIAtlas>());
+                                FetchAtlas(atlas.name, go.GetComponent<UIAtlas>());
                             }
                         }
                     }

@@ -32,7 +32,7 @@ public class EducationManager {
     private int nowSubStep = 0;
 
     public ArrayList CB_param;
-    public int countFlag = 0;
+    public int characterIndex = 0;
     public string TeamName;
 
     private bool isNew = false;
@@ -73,7 +73,7 @@ public class EducationManager {
         PlayerPrefsManager.SetPlayerPrefsData("0", "_sort/checklist");
         // Stored character option is 1-based; converting to 0..2 lets it index starter teams and
         // dialog offsets. An option of 0 gives -1, which CreatNowTeam treats as no tutorial team.
-        countFlag = PlayerData.instance.characterOption-1;
+        characterIndex = PlayerData.instance.characterOption-1;
         // Team must exist before the tutorial starts because later steps read card uid 1 and count
         // on three cards.
         CreatNowTeam();
@@ -115,13 +115,13 @@ public class EducationManager {
     //新增功能
     public void CreatNowTeam()
     {
-        if (countFlag < 0)
+        if (characterIndex < 0)
         {
             //新手指引已經結束，用普通狀態的內容，自由創建隊伍
             return;
         }
         PlayerData.instance.pcMgr.ClearAllPC();
-        switch (countFlag)
+        switch (characterIndex)
         {
             case 0:
                 PC pc = new PC();
@@ -162,10 +162,10 @@ public class EducationManager {
                 CreatNewCard(3, 69, ref pc);
                 PlayerData.instance.pcMgr.AddPC(pc);
                 break;
-            // An unknown option resets countFlag to 0 without creating cards, so the team stays
+            // An unknown option resets characterIndex to 0 without creating cards, so the team stays
             // empty until the next call.
             default:
-                countFlag = 0;
+                characterIndex = 0;
                 break;
         }
     }
@@ -243,14 +243,14 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.switchToProc(eProcID.GachaPage, new ArrayList() { 1 });
                 break;
             case 2:
-                // Story id uses (countFlag + 1) * 1000, unlike ShowDialog ids which use countFlag
+                // Story id uses (characterIndex + 1) * 1000, unlike ShowDialog ids which use characterIndex
                 // * 1000; choice 0 plays story 1001.
-                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 1 + ((countFlag + 1) * DIALOG_START_COUNT) });
+                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 1 + ((characterIndex + 1) * DIALOG_START_COUNT) });
                 break;
             case 3:
                 // Reports step 1 done along with the 1-based character choice as extra data.
-                SetNowEducation(2, (countFlag + 1).ToString());
-                // Called again after the choice is sent so the team matches the final countFlag.
+                SetNowEducation(2, (characterIndex + 1).ToString());
+                // Called again after the choice is sent so the team matches the final characterIndex.
                 CreatNowTeam();
                 break;
             default:
@@ -269,14 +269,14 @@ public class EducationManager {
             case 1:
                 AudioMgr.Instance.PlayMusic("a2d_ms0002", true);
                 MainBaseBehaviour.procMgr.switchToProc(eProcID.None);
-                MainBaseBehaviour.procMgr.ShowDialog(1 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(1 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 2:
                 AudioMgr.Instance.StopMusic();
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(false);
                 // Each character has three scripted fights numbered consecutively: fight n of
                 // choice c is n + c * 3.
-                Main.Instance.fightMgr.InitFightEducation(1 + countFlag * 3);
+                Main.Instance.fightMgr.InitFightEducation(1 + characterIndex * BATTLE_START_COUNT);
                 Main.Instance.fightMgr.StartEducationFight(); 
                 break;
             case 3:
@@ -297,30 +297,30 @@ public class EducationManager {
     /// </summary>
     public void Edu_Team()
     {
-        int[,] dkit;
+        int[,] decks;
         switch (nowSubStep)
         {
             case 1:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
                 // Four decks of six slots, each holding only cards 1 and 2, so the player adds the
                 // third card during this step.
-                dkit = new int[4, 6] {
+                decks = new int[4, 6] {
                     { 1, 0, 2, 0, 0, -1 },
                     { 1, 0, 2, 0, 0, -1 },
                     { 1, 0, 2, 0, 0, -1 },
                     { 1, 0, 2, 0, 0, -1 }
                 };
-                PlayerData.instance.deckMgr.SetDecks(dkit);
+                PlayerData.instance.deckMgr.SetDecks(decks);
                 // Card 3 may be missing when this step is resumed, so the character's third
                 // starter card is added back with uid 3.
                 if (PlayerData.instance.pcMgr.GetPCCount() < 3)
                 {
                     uint cardid;
-                    if (countFlag == 0)
+                    if (characterIndex == 0)
                     {
                         cardid = 26;
                     }
-                    else if (countFlag == 1)
+                    else if (characterIndex == 1)
                     {
                         cardid = 112;
                     }
@@ -342,7 +342,7 @@ public class EducationManager {
                 break;
             case 2:
                 MainBaseBehaviour.procMgr.mainWnd.Show();
-                MainBaseBehaviour.procMgr.ShowDialog(23 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(23 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 3:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -367,7 +367,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.curProc.SetEducationButton("btnOK");
                 break;
             case 8:
-                MainBaseBehaviour.procMgr.ShowDialog(24 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(24 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 9:
                 MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 5005 });
@@ -400,7 +400,7 @@ public class EducationManager {
                 break;
             case 3:
                 MainBaseBehaviour.procMgr.switchToProc(eProcID.None);
-                Main.Instance.fightMgr.InitFightEducation(2 + countFlag * 3);
+                Main.Instance.fightMgr.InitFightEducation(2 + characterIndex * BATTLE_START_COUNT);
                 Main.Instance.fightMgr.StartEducationFight();
                 break;
             case 4:
@@ -442,7 +442,7 @@ public class EducationManager {
                 break;
             case 2:
                 MainBaseBehaviour.procMgr.mainWnd.Show();
-                MainBaseBehaviour.procMgr.ShowDialog(43 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(43 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 3:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -457,7 +457,7 @@ public class EducationManager {
                 break;
             case 6:
                 MainBaseBehaviour.procMgr.SetDialogWaitTime(1.0f);
-                MainBaseBehaviour.procMgr.ShowDialog(44 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(44 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 7:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -470,7 +470,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.curProc.SetEducationButton("ok_Upgrade");
                 break;
             case 10:
-                MainBaseBehaviour.procMgr.ShowDialog(45 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(45 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 11:
                 // The same upgrade button is highlighted twice, once before dialog 45 and once
@@ -482,12 +482,12 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.SetDialogWaitTime(2.0f);
                 // No callback: the next step must be triggered from elsewhere once this dialog
                 // closes.
-                MainBaseBehaviour.procMgr.ShowDialog(50 + countFlag * DIALOG_START_COUNT, null);
+                MainBaseBehaviour.procMgr.ShowDialog(50 + characterIndex * DIALOG_START_COUNT, null);
                 MainBaseBehaviour.procMgr.HideFullScreenReceiver();
                 break;
             case 13:
                 MainBaseBehaviour.procMgr.UnLockInput();
-                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 2 + ((countFlag + 1) * DIALOG_START_COUNT) });
+                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 2 + ((characterIndex + 1) * DIALOG_START_COUNT) });
                 break;
             case 14:
                 SetNowEducation(6);
@@ -511,7 +511,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.mainWnd.Show();
                 break;
             case 2:
-                MainBaseBehaviour.procMgr.ShowDialog(51 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(51 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 3:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -529,7 +529,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.switchToProc(eProcID.Shop, param);
                 break;
             case 5:
-                MainBaseBehaviour.procMgr.ShowDialog(52 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(52 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 6:
                 MainBaseBehaviour.procMgr.UnLockInput();
@@ -538,7 +538,7 @@ public class EducationManager {
             case 7: 
                 MainBaseBehaviour.procMgr.UnLockInput();
                 MainBaseBehaviour.procMgr.HideFullScreenReceiver();
-                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 3 + ((countFlag + 1) * DIALOG_START_COUNT) });
+                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 3 + ((characterIndex + 1) * DIALOG_START_COUNT) });
                 break;
             case 8:
                 SetNowEducation(7);
@@ -569,7 +569,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.mainWnd.Show();
                 break;
             case 2:
-                MainBaseBehaviour.procMgr.ShowDialog(58 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(58 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 3:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -582,7 +582,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.curProc.SetEducationButton("MainCardEV");
                 break;
             case 6:
-                MainBaseBehaviour.procMgr.ShowDialog(59 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(59 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 7:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -595,7 +595,7 @@ public class EducationManager {
                 MainBaseBehaviour.procMgr.curProc.SetEducationButton("ok_Evolve");
                 break;
             case 10:
-                MainBaseBehaviour.procMgr.ShowDialog(60 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(60 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 11:
                 MainBaseBehaviour.procMgr.msgBoxWnd.SetBlackMask(true);
@@ -603,10 +603,10 @@ public class EducationManager {
                 break;
             case 12:
                 MainBaseBehaviour.procMgr.DestroyBtn();
-                MainBaseBehaviour.procMgr.ShowDialog(83 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+                MainBaseBehaviour.procMgr.ShowDialog(83 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
                 break;
             case 13:
-                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 4 + ((countFlag + 1) * DIALOG_START_COUNT) });
+                MainBaseBehaviour.procMgr.switchToProc(eProcID.BackGround, new ArrayList() { eProcID.OpeningStory, 4 + ((characterIndex + 1) * DIALOG_START_COUNT) });
                 MainBaseBehaviour.procMgr.UnLockInput();
                 break;
             case 14:
@@ -637,7 +637,7 @@ public class EducationManager {
                 break;
             case 3:
                 MainBaseBehaviour.procMgr.switchToProc(eProcID.None);
-                Main.Instance.fightMgr.InitFightEducation(3 + countFlag * 3);
+                Main.Instance.fightMgr.InitFightEducation(3 + characterIndex * BATTLE_START_COUNT);
                 Main.Instance.fightMgr.StartEducationFight();
                 break;
             case 4:
@@ -670,7 +670,7 @@ public class EducationManager {
             // All starter cards are removed before the real draw, so this stage never keeps the
             // tutorial team.
             PlayerData.instance.pcMgr.ClearAllPC();
-            MainBaseBehaviour.procMgr.ShowDialog(101 + countFlag * DIALOG_START_COUNT, CheckNeedEducation);
+            MainBaseBehaviour.procMgr.ShowDialog(101 + characterIndex * DIALOG_START_COUNT, CheckNeedEducation);
         }
         else if (nowSubStep == 2)
         {
@@ -688,12 +688,12 @@ public class EducationManager {
         else if (nowSubStep == 4)
         {
             // Three decks, each using cards 1..3 from the draw.
-            int[,] dkit = new int[3, 6] {
+            int[,] decks = new int[3, 6] {
                 { 1, 3, 2, 0, 0, -1 },
                 { 1, 3, 2, 0, 0, -1 },
                 { 1, 3, 2, 0, 0, -1 }
             };
-            PlayerData.instance.deckMgr.SetDecks(dkit);
+            PlayerData.instance.deckMgr.SetDecks(decks);
             PlayerData.instance.nickName = TeamName;
             // Push keeps the current proc on the stack so returning from the story scene restores
             // it.
@@ -728,11 +728,11 @@ public class EducationManager {
 
     #region private void，這個類別的功能方法
     /// <summary>
-    /// Unknown countFlag values fall back to the same icon as choice 0.
+    /// Unknown characterIndex values fall back to the same icon as choice 0.
     /// </summary>
     public string GetNekoBigIcon()
     {
-        switch (countFlag)
+        switch (characterIndex)
         {
             case 0:
                 return "c001a";

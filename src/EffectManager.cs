@@ -22,7 +22,7 @@ public class EffectManager {
 	/// </summary>
 	const int EFFECT_DEPTH_ADJUST = 1;
 	const int EFFECT_DEPTH_TOP = 100;
-	const int jEFFECT_DEPTH_BACK = -1;	
+	const int EFFECT_DEPTH_BACK = -1;	
 	#endregion
 
 	/// <summary>
@@ -109,7 +109,7 @@ public class EffectManager {
 				// Without a reference, the world y is lowered by 0.3 and the world z is set to 0.
 				cloneObj.transform.position = new Vector3(Ref.position.x, Ref.position.y - 0.3f, 0);
 			}
-			_depth.depth = nDepthRef + jEFFECT_DEPTH_BACK;
+			_depth.depth = nDepthRef + EFFECT_DEPTH_BACK;
 		}
 		
 		cloneObj.SetActive(true);

@@ -35,18 +35,17 @@ public class FontMgr
 
     static IEnumerator loadFontProc(string fontPath, loadHandler handler)
     {
-        string abVersionHolder = fontPath;
-        UjAb.abFetcher FetcherVerHolder = new UjAb.abFetcher(abVersionHolder, -1, false);
+        UjAb.abFetcher fontFetcher = new UjAb.abFetcher(fontPath, -1, false);
 
         while (true)
         {
-            if (FetcherVerHolder.IsReady && FetcherVerHolder.usable)
+            if (fontFetcher.IsReady && fontFetcher.usable)
             {
-                AssetBundle ab = FetcherVerHolder.assetBundle;
+                AssetBundle ab = fontFetcher.assetBundle;
                 Font tmpTTF = null;
                 if (ab == null)
                 {
-                    Debug.LogError(string.Format("Fail to Load {0}", abVersionHolder) + "ab is null!");
+                    Debug.LogError(string.Format("Fail to Load {0}", fontPath) + "ab is null!");
                     yield return 1;
                 }
                 else
@@ -54,19 +53,19 @@ public class FontMgr
 
                 if (tmpTTF == null)
                 {
-                    Debug.LogError(string.Format("Fail to Load {0}", abVersionHolder) + " Font [" + LanguageMgr.instance.getLanguageFont(null) + "] is null!");
+                    Debug.LogError(string.Format("Fail to Load {0}", fontPath) + " Font [" + LanguageMgr.instance.getLanguageFont(null) + "] is null!");
                     handler();
-                    FetcherVerHolder.unload();
+                    fontFetcher.unload();
                     break;
                 }
 
                 _fontPool.Add(fontPath, tmpTTF);
                 TrueTypeFont = tmpTTF;
                 handler();
-                FetcherVerHolder.unload();
+                fontFetcher.unload();
                 break;
             }
-            else if (!string.IsNullOrEmpty(FetcherVerHolder.error))
+            else if (!string.IsNullOrEmpty(fontFetcher.error))
             {
                 Debug.LogError("load font fail , path=" + fontPath);
                 // The handler also runs on failure, with TrueTypeFont left unchanged, so callers

@@ -288,14 +288,14 @@ public class UIMgr
     public string GetABName(string name)
     {
         string ans = string.Empty;
-        string caoo = string.Empty;
-        int apla = 0;
+        string separator = string.Empty;
+        int lastSeparatorIndex = 0;
         if (name.Contains("/"))
-            caoo = "/";
+            separator = "/";
         else
-            caoo = "\\";
-        apla = name.LastIndexOf(caoo);
-        ans = name.Substring(apla + 1);
+            separator = "\\";
+        lastSeparatorIndex = name.LastIndexOf(separator);
+        ans = name.Substring(lastSeparatorIndex + 1);
 
         return ans;
     }

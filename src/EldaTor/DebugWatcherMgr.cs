@@ -185,7 +185,7 @@ namespace EldaTor
 			float _objPositionZ;
 			string _outputPositionZ = "";
 			WatchType<string> _outputPositionZWr = new WatchType<string> ("8.GameObject positionZ", "");
-			UnityEngine.Transform _gameObject;
+			UnityEngine.Transform _advertisePanel;
 			
 			public WatchUIRoot(){
 				// Both lookups run when the watcher is created, which happens in init(), so the
@@ -223,13 +223,13 @@ namespace EldaTor
 					// reference is kept even after the panel goes away, and the destroyed object
 					// then compares equal to null.
 					if(GameObject.Find ("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Advertise(Clone)") != null){
-						_gameObject = GameObject.Find ("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Advertise(Clone)").transform;
+						_advertisePanel = GameObject.Find ("_GameEntry/2dGUIRoot/2dGUI_Camera/2dGUI_Anchor-Center/Panel_Advertise(Clone)").transform;
 					}
-					if(_gameObject != null){
-						if (!Mathf.Approximately(_objPositionZ, _gameObject.localPosition.z)){
-							_outputPositionZ = "[Panel_Advertise(Clone)]" + _gameObject.localPosition.z;
+					if(_advertisePanel != null){
+						if (!Mathf.Approximately(_objPositionZ, _advertisePanel.localPosition.z)){
+							_outputPositionZ = "[Panel_Advertise(Clone)]" + _advertisePanel.localPosition.z;
 							_outputPositionZWr.Value = _outputPositionZ;
-							_objPositionZ = _gameObject.localPosition.z;
+							_objPositionZ = _advertisePanel.localPosition.z;
 						}
 					}
 				}catch (Exception ex){

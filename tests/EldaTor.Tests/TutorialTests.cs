@@ -71,7 +71,7 @@ public class TutorialTests
 		Assert.Equal("a2d_ms0002", AudioMgr.Instance.musicName);
 
 		// What the gacha page hands the tutorial: the second character and the team name.
-		edu.countFlag = 1;
+		edu.characterIndex = 1;
 		edu.TeamName = "team";
 		edu.CheckNeedEducation();
 		Assert.Equal(eProcID.BackGround, procMgr.curProcID);
