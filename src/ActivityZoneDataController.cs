@@ -122,7 +122,7 @@ public class ActivityZoneDataController
 			{
 				return true;
 			}
-			ActiveSubZone activeSubZone = activitySubZoneMgr.GetActiveSubZone((iActivityZoneID + "_" + iPre).ToString());
+			ActiveSubZone activeSubZone = activitySubZoneMgr.GetActiveSubZone(iActivityZoneID + "_" + iPre);
 			if (activeSubZone == null)
 			{
 				return false;

@@ -66,11 +66,11 @@ public class ActivityZoneManager
 		ActiveZone tmpActiveZone = GetActiveZone(activeZone.ID);
 		if (tmpActiveZone != null)
 		{
-			UpdateActiveZone((int)activeZone.ID, activeZone);
+			UpdateActiveZone(activeZone.ID, activeZone);
 			return;
 		}
 
-		_activeZoneList.Add((int)activeZone.ID, activeZone);
+		_activeZoneList.Add(activeZone.ID, activeZone);
 	}
 
 	public void RemoveActiveZone(int ID)
@@ -267,11 +267,11 @@ public class ActivityZoneManager
 		NoticeZone tmpNoticeZone = GetNoticeZone(noticeZone.ID);
 		if (tmpNoticeZone != null)
 		{
-			UpdateNoticeZone((int)noticeZone.ID, noticeZone);
+			UpdateNoticeZone(noticeZone.ID, noticeZone);
 			return;
 		}
 
-		_noticeZoneList.Add((int)noticeZone.ID, noticeZone);
+		_noticeZoneList.Add(noticeZone.ID, noticeZone);
 	}
 
 	public void UpdateNoticeZone(int ID, NoticeZone noticeZone)
@@ -347,9 +347,9 @@ public class ActivityZoneManager
 					// were.
 					activeZone.startLongTime = noticeZoneData.endLongTime;
 					int effectiveHour = tableEventMainRow.effectiveHour;
-					DateTime startTime = DateTime.Now.AddHours(effectiveHour);
-					int startTimeStamp = (int)EldaTor.GameTime.instance.getDateTime2TimeStamp(startTime);
-					activeZone.endLongTime = startTimeStamp;
+					DateTime endTime = DateTime.Now.AddHours(effectiveHour);
+					int endTimeStamp = EldaTor.GameTime.instance.getDateTime2TimeStamp(endTime);
+					activeZone.endLongTime = endTimeStamp;
 
 					AddActiveZone(activeZone);
 

@@ -155,7 +155,7 @@ public class CardInfoBottomButtonWnd :WndBase
             case DefConst.CardInfoOpenWndType.CARDUPGRADE:
             case DefConst.CardInfoOpenWndType.CARDSKILLUPGRADE:
                 
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < ProcCardInfo.MATERIAL_SLOTS; i++)
                 {
                     if (_parentProc.materialData[0, i] > 0)
                     {

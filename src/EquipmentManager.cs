@@ -103,7 +103,6 @@ public class EquipmentManager
         tempItems.AddRange(_equipmentList.Values);
 
         //,根據位置 稀有度 等級 ID 排序
-        List<Equipment> Items = null;
         tempItems.Sort((Equipment x, Equipment y) =>
         {
             if (x.position > y.position)
@@ -164,10 +163,9 @@ public class EquipmentManager
                 }
             }
         });
-        Items = tempItems;
 
 
-        foreach (Equipment item in Items)
+        foreach (Equipment item in tempItems)
         {
             returnItems.Add(item);
         }

@@ -62,13 +62,13 @@ public class ProcBackpack : EldaTor.ProcBase
 		bEnableAddWnd= true;
 		//
 		_BackpackWnd = new WndBackpack(this);
-		AddWnd("BackpackWnd", (WndBase)_BackpackWnd);
+		AddWnd("BackpackWnd", _BackpackWnd);
 
     	_ShopPerformanceWnd = new WndShopPerformance(this);
-		AddWnd ("aShopPerformanceScreenWnd", (EldaTor.WndBase)_ShopPerformanceWnd);
+		AddWnd ("aShopPerformanceScreenWnd", _ShopPerformanceWnd);
 
 		_BackpackPopupWnd = new BackpackPopupWnd(this);
-		AddWnd("BackpackPopupWnd", (WndBase)_BackpackPopupWnd);
+		AddWnd("BackpackPopupWnd", _BackpackPopupWnd);
 		
 		bEnableAddWnd= false;
 	}
@@ -460,7 +460,7 @@ public class ProcBackpack : EldaTor.ProcBase
 			// The last player level is GetPlayerInfoDataCount() - 1. At that cap, gear at the
 			// player's level can never be upgraded again, so a separate max-level message is
 			// shown.
-			if ((int)PlayerData.instance.level >= DesignTableMgr.Instance.GetPlayerInfoDataCount() - 1 && nowChooseEquipment.level >= PlayerData.instance.level) {
+			if (PlayerData.instance.level >= DesignTableMgr.Instance.GetPlayerInfoDataCount() - 1 && nowChooseEquipment.level >= PlayerData.instance.level) {
 				// playerLevel reach max, and equipmentLevel == playerLevel
 				EldaTor.MainBaseBehaviour.procMgr.ShowMsgBox(null, DefConst.DefString.EquipmentLevelisMax, new string[]{DefConst.DefString.Confirm}, null);
 				return;
@@ -479,7 +479,7 @@ public class ProcBackpack : EldaTor.ProcBase
             Item[] costItem = nowChooseEquipment.getUpgradeCostItem();
 
 			// 特殊需要的道具
-            itemNowAmount = (uint)(PlayerData.instance.backpackMgr.GetItem(costItem[0].ID) == null ? 0 : PlayerData.instance.backpackMgr.GetItem(costItem[0].ID).amount);
+            itemNowAmount = PlayerData.instance.backpackMgr.GetItem(costItem[0].ID) == null ? 0 : PlayerData.instance.backpackMgr.GetItem(costItem[0].ID).amount;
             if (costItem[0].amount > itemNowAmount) {
 				// 設定feed out 的訊息
 				if (nowChooseEquipment.position == 1) {
@@ -538,16 +538,15 @@ public class ProcBackpack : EldaTor.ProcBase
 		Item _targetItemObj = _BackpackWnd.targetItemObj;
 		string[] msgBox;
 
-		// Despite its name, this flag is true when the Use button is shown. Types 1 and 6 get only
-		// a Close button.
-		bool isCanNotUseBtn = true;
+		// Types 1 and 6 get only a Close button.
+		bool showUseBtn = true;
 		if(_targetItemObj.type == 6) {
-			isCanNotUseBtn = false;
+			showUseBtn = false;
 		}
 		if(_targetItemObj.type == 1) {
-			isCanNotUseBtn = false;
+			showUseBtn = false;
 		}
-		if (isCanNotUseBtn) {
+		if (showUseBtn) {
 			msgBox = new string[2];
 			msgBox[0] = DefConst.DefString.Use;
 			msgBox[1] = DefConst.DefString.Close;
